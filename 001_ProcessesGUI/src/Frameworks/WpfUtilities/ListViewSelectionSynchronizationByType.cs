@@ -1,0 +1,232 @@
+/*
+ * Keeps a RadListBox's selection and a bound INotifyCollectionChanged collection in step both
+ * ways, matching items by runtime type rather than by identity. Setting the attached property
+ * hooks the list's SelectionChanged and the collection's CollectionChanged events, files the list
+ * under that collection in a static registry, then pushes the collection's current items into the
+ * list's selection. Changes the user makes in the list are copied into the collection. Changes to
+ * the collection are pushed to every list registered under it, with a static flag stopping those
+ * pushes from being echoed back.
+ */
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Windows;
+using Telerik.Windows.Controls;
+using ControlsListViewEx = Telerik.Windows.Controls.RadListBox;
+
+
+namespace ProcessesGUI.Frameworks.WpfUtilities;
+public static class ListViewSelectionSynchronizationByType
+{
+    /// <summary>
+    /// Attached property with a null default; every change of its value runs
+    /// OnSelectedItemsChanged, which rewires the events and the registry.
+    /// </summary>
+    public static readonly DependencyProperty SelectedItemsProperty =
+        DependencyProperty.RegisterAttached("SelectedItems", typeof(INotifyCollectionChanged),
+                                            typeof(ListViewSelectionSynchronizationByType),
+                                            new PropertyMetadata(null, OnSelectedItemsChanged));
+
+    /// <summary>
+    /// Each entry pairs a weak reference to a bound collection with the lists bound to it, so one
+    /// collection can drive several lists. Lookups scan the entries in order and compare by
+    /// reference.
+    /// </summary>
+    private static readonly List<Tuple<WeakReference, List<ControlsListViewEx>>> collectionToGridViews
+        = new List<Tuple<WeakReference, List<ControlsListViewEx>>>();
+
+    /// <summary>
+    /// True while selection is being pushed into the lists, so GridView_SelectionChanged ignores
+    /// the events that push raises and does not write the same items back into the collection.
+    /// </summary>
+    private static bool isSyncingSelection;
+
+
+    public static INotifyCollectionChanged GetSelectedItems(DependencyObject obj) =>
+        (INotifyCollectionChanged) obj.GetValue(SelectedItemsProperty);
+
+    public static void SetSelectedItems(DependencyObject obj, INotifyCollectionChanged value) =>
+        obj.SetValue(SelectedItemsProperty, value);
+
+    private static void OnSelectedItemsChanged(DependencyObject target, DependencyPropertyChangedEventArgs args)
+    {
+        // The target must be a RadListBox, or this cast throws.
+        ControlsListViewEx gridView = (ControlsListViewEx)target;
+
+        // The old collection is unhooked before the new one is hooked, so a list never listens to
+        // two collections at once.
+        if (args.OldValue is INotifyCollectionChanged collection)
+        {
+            gridView.SelectionChanged -= GridView_SelectionChanged;
+
+            collection.CollectionChanged -= SelectedItems_CollectionChanged;
+
+            RemoveAssociation(collection, gridView);
+        }
+
+        if (args.NewValue is INotifyCollectionChanged newCollection)
+        {
+            gridView.SelectionChanged += GridView_SelectionChanged;
+
+            newCollection.CollectionChanged += SelectedItems_CollectionChanged;
+
+            AddAssociation(newCollection, gridView);
+
+            // Deselects by type whatever the old value held, then selects the new collection's
+            // items. For example, if the old collection held an A and the new one holds a B, the
+            // list drops its A-typed selection and selects its first B-typed item.
+            OnSelectedItemsChanged(
+                                   newCollection,
+                                   args.OldValue as IEnumerable,
+                                   (IEnumerable)newCollection);
+        }
+    }
+
+    private static void AddAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView) =>
+        GetOrCreateGridViews(collection).Add(gridView);
+
+    /// <summary>
+    /// Walks the registry backwards so that RemoveAt does not shift unvisited entries. It drops
+    /// entries that have no lists left or whose collection has been collected.
+    /// </summary>
+    private static void CleanUp()
+    {
+        for (int index = collectionToGridViews.Count - 1; index >= 0; index--)
+        {
+            bool targetIsAlive = collectionToGridViews[index].Item1.IsAlive;
+
+            if (collectionToGridViews[index].Item2.Count == 0 || !targetIsAlive)
+            {
+                collectionToGridViews.RemoveAt(index);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Returns the list set for this exact collection instance. If there is none, it adds an empty
+    /// entry, which CleanUp later removes.
+    /// </summary>
+    private static List<ControlsListViewEx> GetOrCreateGridViews(INotifyCollectionChanged collection)
+    {
+        for (int index = 0; index < collectionToGridViews.Count; index++)
+        {
+            if (ReferenceEquals(collectionToGridViews[index].Item1.Target, collection))
+            {
+                return collectionToGridViews[index].Item2;
+            }
+        }
+
+        collectionToGridViews.Add(
+                                  new Tuple<WeakReference, List<ControlsListViewEx>>(
+                                       new WeakReference(collection),
+                                       new List<ControlsListViewEx>()));
+
+        return collectionToGridViews[collectionToGridViews.Count - 1].Item2;
+    }
+
+    /// <summary>
+    /// The bound collection must also implement IList, because the list's removals and additions
+    /// are applied to it directly, removals first.
+    /// </summary>
+    private static void GridView_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    {
+        if (isSyncingSelection)
+            return;
+
+        var selectedItems = (IList)GetSelectedItems((ControlsListViewEx)sender);
+
+        foreach (object item in args.RemovedItems)
+            selectedItems.Remove(item);
+
+        foreach (object item in args.AddedItems)
+            selectedItems.Add(item);
+    }
+
+    /// <summary>
+    /// Shared by the initial binding and by later collection changes; every list bound to the
+    /// collection gets the same old and new items.
+    /// </summary>
+    private static void OnSelectedItemsChanged(
+        INotifyCollectionChanged collection,
+        IEnumerable oldItems,
+        IEnumerable newItems)
+    {
+        isSyncingSelection = true;
+
+        foreach (ControlsListViewEx gridView in GetOrCreateGridViews(collection))
+        {
+            SyncSelection(gridView, oldItems, newItems);
+        }
+
+        isSyncingSelection = false;
+    }
+
+    /// <summary>
+    /// Deselection runs before selection, so a type present in both the old and the new items ends
+    /// up selected.
+    /// </summary>
+    internal static void SyncSelection(ControlsListViewEx gridView, IEnumerable oldItems, IEnumerable newItems)
+    {
+        if (oldItems != null)
+        {
+            SetItemsSelection(gridView, oldItems, false);
+        }
+
+        if (newItems != null)
+        {
+            SetItemsSelection(gridView, newItems, true);
+        }
+    }
+
+    private static void RemoveAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView)
+    {
+        List<ControlsListViewEx> gridViews = GetOrCreateGridViews(collection);
+
+        gridViews.Remove(gridView);
+
+        // CleanUp runs only when this collection's last list has been detached.
+        if (gridViews.Count == 0)
+        {
+            CleanUp();
+        }
+    }
+
+    /// <summary>
+    /// A Reset notification carries neither old nor new items, so it changes no list selection.
+    /// </summary>
+    private static void SelectedItems_CollectionChanged(object sender, NotifyCollectionChangedEventArgs args)
+    {
+        OnSelectedItemsChanged(
+                               (INotifyCollectionChanged)sender,
+                               args.OldItems,
+                               args.NewItems);
+    }
+
+    /// <summary>
+    /// Matching is by type. An item counts as selected if any selected entry has its runtime type,
+    /// and the entry toggled is the first item in Items with that type. For example, with Items
+    /// [Foo#1, Foo#2, Bar] and nothing selected, selecting Foo#2 selects Foo#1.
+    /// </summary>
+    private static void SetItemsSelection(ControlsListViewEx gridView, IEnumerable items, bool shouldSelect)
+    {
+        foreach (object item in items)
+        {
+            bool currentlySelected = gridView.SelectedItems.Cast<object>().Any(
+                     selectedItem => selectedItem.GetType() == item.GetType());
+
+            object itemToSelect = gridView.Items.Cast<object>().FirstOrDefault(
+                     i => i.GetType() == item.GetType());
+
+            if (shouldSelect && !currentlySelected)
+            {
+                gridView.SelectedItems.Add(itemToSelect);
+            }
+            else if (currentlySelected && !shouldSelect)
+            {
+                gridView.SelectedItems.Remove(itemToSelect);
+            }
+        }
+    }
+}

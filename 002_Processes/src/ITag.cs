@@ -1,0 +1,7 @@
+namespace Processes
+{
+    public interface ITag : INameDescription
+    {
+        string HyperLink { get; set; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace EvteTro.DISerialization
+{
+    public interface IZebraFileTypeRegistration : IZebraExtendable { ZebraFileType GetRegistration(); }
+}

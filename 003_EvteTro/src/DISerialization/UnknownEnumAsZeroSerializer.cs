@@ -1,0 +1,18 @@
+using System;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Converters;
+using Serilog;
+
+namespace EvteTro.DISerialization {
+	public class UnknownEnumAsZeroSerializer : StringEnumConverter {
+		public override object ReadJson(JsonReader reader, Type objectType, object existingValue,
+			JsonSerializer serializer) {
+			try {
+				return base.ReadJson(reader, objectType, existingValue, serializer);
+			}
+			catch (Exception) {
+				return Enum.Parse(objectType, "0");
+			}
+		}
+	}
+}

@@ -1,0 +1,4 @@
+namespace EvteTro.Logging
+{
+    public enum RErrorLevel { Info, Warning, Error }
+}

@@ -1,0 +1,7 @@
+namespace ZebraUtilities.DISerialization
+{
+    public interface IFileSaveable
+    {
+        string FileName { get; set; }
+    }
+}

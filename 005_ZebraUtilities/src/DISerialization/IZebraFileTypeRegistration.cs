@@ -1,0 +1,7 @@
+namespace ZebraUtilities.DISerialization
+{
+    public interface IZebraFileTypeRegistration : IZebraExtendable
+    {
+        ZebraFileType GetRegistration();
+    }
+}

@@ -1,0 +1,134 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Newtonsoft.Json;
+using Serilog;
+using ZebraUtilities.Logging;
+
+namespace ZebraUtilities.DISerialization
+{
+    /// <summary>
+    /// Serialize/Deserialize with em
+    /// </summary>
+    public class ZebraSerialization
+    {
+        private readonly JsonSerializerSettings Settings;
+        public static ZebraSerialization Instance;
+
+        public ZebraSerialization(ZebraDI di)
+        {
+            Settings = new JsonSerializerSettings
+            {
+                TypeNameHandling = TypeNameHandling.All,
+                ContractResolver = new ZebraSerializationContract(),
+                SerializationBinder = new TypeNameSerializationBinder(di.AllExtensionPoints().Concat(di.AllSaveAbleTypes())),
+                ObjectCreationHandling = ObjectCreationHandling.Replace
+            };
+            Settings.Converters.Add(new Newtonsoft.Json.Converters.StringEnumConverter(new Newtonsoft.Json.Serialization.CamelCaseNamingStrategy(), true));
+            Settings.Converters.Add(new GeometryBaseConverter());
+        }
+
+        public T FromJson<T>(string json) where T : class
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(json, Settings) ?? throw new ArgumentNullException();
+            }
+            catch (Exception ex)
+            {
+                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType}", "Please send this file to the developers for investigation.", ex, (List<Rhino.Geometry.GeometryBase>) null,typeof(T));
+                return default;
+            }
+        }
+
+        public T JsonClone<T>(T obj)
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(JsonConvert.SerializeObject(obj, Settings), Settings);
+            }
+            catch (Exception ex)
+            {
+                Log.Logger.RError(typeof(T).Name, "Failed to clone {objectType} ", "Please send this file to the developers for investigation.", ex,null,typeof(T).FullName);
+                return default;
+            }
+        }
+
+        public T Load<T>(string fileName, bool silent = false) where T : IFileSaveable
+        {
+            try
+            {
+                var r = JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings);
+                if (r == null) throw new ArgumentNullException();
+                r.FileName = fileName;
+                return r;
+            }
+            catch (Exception ex)
+            {
+                if (!silent)
+                {
+                    Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", "Please send this file to the developers for investigation.", ex, null, typeof(T), fileName);
+                }
+                return default;
+            }
+        }
+
+        public T LoadDefault<T>(bool silent = true) where T : class, IFileSaveable
+        {
+            var name = ZebraFileTypeRegistry.Instance.GetDefaultInstanceFilename<T>();
+            try
+            {
+                return Load<T>(name, silent) ?? throw new ArgumentNullException();
+            }
+            catch (Exception ex)
+            {
+                if (!silent)
+                {
+                    Log.Logger.RError(nameof(ZebraSerialization), "Failed to load default {ZebraFile} from {fileName}, creating new instead.", "Please send this file to the developers for investigation.", ex, null, ZebraFileTypeRegistry.Instance.GetNameOf<T>(default), name);
+                }
+                return ZebraFileTypeRegistry.Instance.CreateAndSaveDefault<T>();
+            }
+        }
+
+        public T LoadItem<T>(string fileName) where T : class
+        {
+            try
+            {
+                return JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings) ?? default;
+            }
+            catch (Exception ex)
+            {
+                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", "Please send this file to the developers for investigation.", ex, null, typeof(T).FullName, fileName);
+                return default;
+            }
+        }
+
+        public void SaveObj(object obj, string objFileName)
+        {
+            try
+            {
+                var a = JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, Settings);
+                Directory.CreateDirectory(Path.GetDirectoryName(objFileName) ?? throw new InvalidOperationException("Bad Directory name"));
+                File.WriteAllText(objFileName, a);
+            }
+            catch (Exception ex)
+            {
+                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType} from {objFileName}", "Please Report to developers.", ex, null, obj?.GetType(), objFileName);
+            }
+        }
+
+        public string ToJson(object obj)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, Settings);
+            }
+            catch (Exception ex)
+            {
+                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType}", "Please Report to developers.", ex, null, obj?.GetType());
+                return string.Empty;
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ZebraUtilities.Logging
+{
+    public enum RErrorLevel
+    {
+        Info,
+        Warning,
+        Error
+    }
+}

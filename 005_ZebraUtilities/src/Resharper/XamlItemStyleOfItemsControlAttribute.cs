@@ -1,0 +1,12 @@
+using System;
+
+namespace ZebraUtilities.Resharper
+{
+    /// <summary>
+    /// XAML attribute. Indicates that the marked property is used for styling an item of an ItemsControl-derived type.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Property)]
+    public sealed class XamlItemStyleOfItemsControlAttribute : Attribute
+    {
+    }
+}
