@@ -25,6 +25,6 @@ namespace Processes
         /// Makes sure all tags in tag library have a category
         /// </summary>
         /// <param name="clean"></param>
-        (bool success, List<string> libraryErrors, List<string> coillectionErrors) ValidateLibrary(bool clean);
+        (bool ok, List<string> problems, List<string> fixes) ValidateLibrary(bool clean);
     }
 }

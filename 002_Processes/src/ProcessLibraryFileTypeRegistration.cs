@@ -7,7 +7,7 @@ namespace Processes
         public ZebraFileType GetRegistration()
         {
             return new ZebraFileType(
-                    typeof(IProcessLibrary),
+                    typeof(ProcessLibrary),
                     "Process Library",
                     @"ProcessLibrary\",
                     () => new ProcessLibrary(),

@@ -11,11 +11,11 @@ namespace EvteTro.Annotation
         public string? Name { get; set; }
         public string[]? Remarks { get; set; }
 
-        public ImageDescriberAttribute(string name, string description, string? imageBase64 = null, string[] remarks = null)
+        public ImageDescriberAttribute(string name, string description, string? image = null, string[] remarks = null)
         {
             Name = name;
             Description = description;
-            ImageBase64 = imageBase64;
+            ImageBase64 = image;
             Remarks = remarks;
         }
     }

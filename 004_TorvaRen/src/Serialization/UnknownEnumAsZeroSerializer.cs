@@ -1,9 +1,8 @@
 using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Converters;
-using Serilog;
 
-namespace EvteTro.DISerialization {
+namespace TorvaRen.Serialization {
 	public class UnknownEnumAsZeroSerializer : StringEnumConverter {
 		public override object ReadJson(JsonReader reader, Type objectType, object existingValue,
 			JsonSerializer serializer) {

@@ -1,0 +1,6 @@
+using EvteTro.DISerialization;
+
+namespace Processes
+{
+    public interface IProcessConfig : IZebraExtendable { }
+}

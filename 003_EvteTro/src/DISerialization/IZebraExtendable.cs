@@ -1,0 +1,4 @@
+namespace EvteTro.DISerialization
+{
+    public interface IZebraExtendable { }
+}
