@@ -28,7 +28,7 @@ namespace Processes
             {
                 if (coreData.Tags.TryGetValue(tagType.Id, out var values) && values.Contains(tag.Id))
                 {
-                    coreData.Tags.Remove(tagType.Id);
+                    values.Remove(tag.Id);
                 }
             }
             tagType.Values.Remove(tag);
