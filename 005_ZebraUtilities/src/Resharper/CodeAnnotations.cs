@@ -17,6 +17,15 @@ namespace ZebraUtilities.Resharper
     public sealed class ItemCanBeNullAttribute : Attribute {}
 
     /// <summary>
+    /// NotNull and CanBeNull are markers without arguments that say whether the marked element may be null.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter)]
+    public sealed class NotNullAttribute : Attribute {}
+
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event | AttributeTargets.Class | AttributeTargets.Interface | AttributeTargets.GenericParameter)]
+    public sealed class CanBeNullAttribute : Attribute {}
+
+    /// <summary>
     /// FormatParameterName names the parameter of the marked member that holds the format string.
     /// </summary>
     [AttributeUsage(AttributeTargets.Method | AttributeTargets.Delegate | AttributeTargets.Property | AttributeTargets.Constructor)]

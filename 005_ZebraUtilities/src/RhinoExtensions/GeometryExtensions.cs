@@ -1,7 +1,6 @@
 using Rhino.Display;
 using Rhino;
 using static Rhino.RhinoApp;
-using Rhino.UI;
 
 using Rhino.Commands;
 using Rhino.FileIO;
@@ -181,9 +180,9 @@ namespace ZebraUtilities.RhinoExtensions {
             var radius = (centre - start).Length;
 
             var circleCurve = new ArcCurve(new Circle(centre, radius));
-            var rotateAngle = Vector3d.VectorAngle(circleCurve.PointAtStart - centre, start - centre);
+            var rotateAngle = Vector3d.VectorAngle(circleCurve.PointAtStart - centre, start - centre, Plane.WorldXY);
 
-            if (!circleCurve.Rotate(-rotateAngle, Vector3d.ZAxis, centre)) {
+            if (!circleCurve.Rotate(rotateAngle, Vector3d.ZAxis, centre)) {
                 Log.Error("Failed to rotate arc to start at the right place");
                 return null;
             }

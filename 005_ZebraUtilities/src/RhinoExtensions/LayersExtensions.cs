@@ -1,7 +1,6 @@
 using Rhino;
 using Rhino.DocObjects;
 using Rhino.DocObjects.Tables;
-using Rhino.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -53,7 +53,7 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
             var go2 = new GetObject();
             go2.GeometryFilter = ObjectType.Curve;
             // A maximum of 1 takes exactly one target curve.
-            if (go2.GetMultiple(1, 1) != GetResult.Object) return go.CommandResult();
+            if (go2.GetMultiple(1, 1) != GetResult.Object) return go2.CommandResult();
             var c = go2.Objects().Select(o => o.Curve()).FirstOrDefault();
             if (c == null) return Result.Failure;
             var targbb = c.GetBoundingBox(true);

@@ -1,0 +1,4 @@
+namespace ZebraUtilities.DISerialization
+{
+    public interface IZebraExtendable { }
+}
