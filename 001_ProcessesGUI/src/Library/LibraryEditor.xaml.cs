@@ -9,9 +9,8 @@ using Processes.Tools;
 using ProcessesGUI.Frameworks.SaveLoad;
 using ProcessesGUI.Frameworks.SingleGUI;
 using ProcessesGUI.Library.ValidationGui;
-using ZebraUtilities;
-using ZebraUtilities.DISerialization;
-using ZebraUtilities.Resharper;
+using EvteTro.DISerialization;
+using EvteTro.Resharper;
 using Telerik.Windows.Controls;
 
 namespace ProcessesGUI.Library;

@@ -14,7 +14,7 @@ using Processes.Tools;
 using ProcessesGUI.Frameworks.TelerikExtensions;
 using ProcessesGUI.Frameworks.WpfUtilities;
 using Telerik.Windows.Controls;
-using ZebraUtilities.LinqExtensions;
+using EvteTro.LinqExtensions;
 
 namespace ProcessesGUI.ProcessSearch
 {

@@ -68,6 +68,10 @@ namespace EvteTro.LinqExtensions {
 			return false;
 		}
 
+		public static bool AnyItemsInCommonWith<T>(this IEnumerable<T> items, IEnumerable<T> others) {
+			return items.Intersect(others).Any();
+		}
+
 		public static IEnumerable<T> DistinctBy<T, TKey>(this IEnumerable<T> items, Func<T, TKey> property) {
 			return items.GroupBy(property).Select(x => x.First());
 		}

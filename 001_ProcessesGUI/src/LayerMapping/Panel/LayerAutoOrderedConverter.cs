@@ -24,7 +24,7 @@ namespace ProcessesGUI.LayerMapping.Panel
 
             if (numberingAutomatically && layerMap.RequiresReOrdering())
             {
-                layerMap.ReOrder();
+                layerMap.ReNumber();
             }
 
             return layerMap.RequiresReOrdering() ? Visibility.Visible : Visibility.Hidden;

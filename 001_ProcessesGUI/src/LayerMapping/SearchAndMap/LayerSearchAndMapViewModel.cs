@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
-using ZebraUtilities.Resharper;
+using EvteTro.Resharper;
 
 namespace ProcessesGUI.LayerMapping.SearchAndMap
 {

@@ -1,6 +1,6 @@
 using Processes;
-using EvteTroGUI.Iconography;
-using EvteTroGUI.ViewPersistence;
+using ProcessesGUI.Frameworks.Iconography;
+using ProcessesGUI.Frameworks.ViewPersistence;
 using System.Globalization;
 using System.Windows;
 using System.Windows.Controls;
