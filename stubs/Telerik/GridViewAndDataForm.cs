@@ -84,7 +84,7 @@ namespace Telerik.Windows.Controls
             if (PropertyType == typeof(bool))
             {
                 var check = new CheckBox();
-                check.SetBinding(ToggleButtonIsChecked, DataMemberBinding);
+                check.SetBinding(System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty, DataMemberBinding);
                 return check;
             }
             if (PropertyType != null && PropertyType.IsEnum)
@@ -97,8 +97,6 @@ namespace Telerik.Windows.Controls
             text.SetBinding(TextBox.TextProperty, DataMemberBinding);
             return text;
         }
-
-        private static readonly DependencyProperty ToggleButtonIsChecked = System.Windows.Controls.Primitives.ToggleButton.IsCheckedProperty;
     }
 
     public class DataFormComboBoxField : DataFormDataField
@@ -147,7 +145,7 @@ namespace Telerik.Windows.Controls
                 {
                     Label = display?.GetName() ?? property.Name,
                     PropertyType = property.PropertyType,
-                    IsReadOnly = !property.CanWrite || property.SetMethod?.IsPublic != true,
+                    IsReadOnly = property.SetMethod?.IsPublic != true,
                     DataMemberBinding = new Binding(property.Name) { Mode = property.CanWrite ? BindingMode.TwoWay : BindingMode.OneWay },
                 });
                 AutoGeneratingField?.Invoke(this, args);
