@@ -55,6 +55,9 @@ namespace Tests
             Assert.Equal(settings, registry.SettingsRoot());
             Assert.Equal(settings + "SettingsRegistry.json", registry.FileName);
             Assert.Equal(@"ProcessLibrary\DefaultProcessLibrary.json", registry.DefaultInstanceFilenames[nameof(ProcessLibrary)]);
+            var spaced = new ZebraFileTypeRegistry { BaseFolder = @"/tmp\Zebra Test\" };
+            spaced.ValidateDictionaries();
+            Assert.Equal(@"ProcessLibrary\DefaultProcessLibrary.json", spaced.DefaultInstanceFilenames[nameof(ProcessLibrary)]);
             Assert.Equal(settings + @"ProcessLibrary\", registry.GetDirectoryFor<ProcessLibrary>());
             Assert.Equal(".json", registry.GetExtOf<ProcessLibrary>());
             Assert.Equal("Process Library File|*.json", registry.GetFileDialogFilter<ProcessLibrary>());
@@ -103,11 +106,12 @@ namespace Tests
             var registry = Host.Wire("E4");
             var library = ZebraSerialization.Instance.LoadDefault<ProcessLibrary>();
             var backups = registry.GetDirectoryForText("ZebraSettingsBackup");
+            var sameDayEarlierYear = new DateTime(DateTime.Now.Year - 4, 1, 1).AddDays(DateTime.Now.DayOfYear - 1);
             for (var i = 0; i < 102; i++)
             {
                 var old = Path.Combine(Host.UnixPath(backups), $"old{i:000}.zip");
                 File.WriteAllText(old, "");
-                File.SetLastWriteTime(old, DateTime.Now.AddDays(-2 - i));
+                File.SetLastWriteTime(old, sameDayEarlierYear.AddDays(-i));
             }
             ZebraSettingsBackup.AutoBackup();
             var zips = Directory.GetFiles(Host.UnixPath(backups), "*.zip").Select(Path.GetFileName).ToList();
@@ -164,6 +168,18 @@ namespace Tests
             Assert.Equal(3, notified);
             Assert.Single(manager.ErrorsList);
             Assert.Equal(RErrorLevel.Info, manager.MinimumNotifyLevel);
+
+            var shown = new ShownError();
+            manager.LogMessageAndShowData(shown);
+            manager.SetNotifyOnRError(false);
+            Assert.False(shown.Shown);
+        }
+
+        class ShownError : RError
+        {
+            public bool Shown;
+            public override void ShowData() => Shown = true;
+            public override void HideData() => Shown = false;
         }
 
         enum Finish { [Description("Matt finish")] Matt, Gloss }
@@ -175,6 +191,8 @@ namespace Tests
             colours.AssignColours<Finish>();
             Assert.Equal(colours.For("Matt"), colours.For("Matt"));
             Assert.NotEqual(colours.For("Matt"), colours.For("Gloss"));
+            var palette = new ColourDictionary();
+            Assert.Equal(12, Enumerable.Range(0, 12).Select(i => { palette.For("k0"); return palette.For("k" + i); }).Distinct().Count());
 
             var converter = new EnumDescriptionTypeConverter<Finish>();
             Assert.Equal("Matt finish", converter.ConvertTo(null, null, Finish.Matt, typeof(string)));

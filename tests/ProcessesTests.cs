@@ -40,7 +40,7 @@ namespace Tests
         [Fact]
         public void P1_DefaultLibraryIsMadeOnFirstUseAndCanBeSavedLoadedAndSetAsDefault()
         {
-            var registry = Host.Wire("P1");
+            var registry = Host.Wire("P1_Vx");
             var library = ZebraSerialization.Instance.LoadDefault<ProcessLibrary>(false);
             Assert.True(File.Exists(library.FileName));
             library.Name = "Shop floor";
@@ -56,6 +56,9 @@ namespace Tests
 
             var savedRegistry = ZebraSerialization.Instance.Load<ZebraFileTypeRegistry>(registry.FileName);
             Assert.Equal(@"ProcessLibrary\Second.json", savedRegistry.DefaultInstanceFilenames[nameof(ProcessLibrary)]);
+
+            File.WriteAllText(Host.UnixPath(saveAs), "{ corrupt");
+            Assert.Equal(registry.GetDirectoryFor<ProcessLibrary>() + "Second_V2.json", ZebraSerialization.Instance.LoadDefault<ProcessLibrary>(false).FileName);
         }
 
         [Fact]
@@ -185,6 +188,8 @@ namespace Tests
 
             process.Tool = CommonToolIds.SP2_Laser;
             Assert.False(ToolManagement.EnforceToolConfigurationRequirements(process, library.Tools));
+            Assert.True(ToolManagement.IsRequiredConfig(process.Configs[1], process, library));
+            Assert.Contains(RErrorManager.Instance.ErrorsList, e => e.Message == "Failed to find Tool SP2_Laser in Process Library");
             Assert.Equal(3, process.Configs.Count);
         }
 

@@ -217,11 +217,13 @@ namespace Tests
                 AssertBox(square.OffsetXY(2, 0.01).Single().GetBoundingBox(true), -2, -2, 12, 12);
                 AssertBox(square.OffsetbySweep(2, 0.01).Single().GetBoundingBox(true), 2, 2, 8, 8);
                 Assert.Empty(square.OffsetbySweep(6, 0.01));
+                Assert.Empty(square.OffsetInternal(7, 0.01));
             }
+            Assert.Equal(2, RErrorManager.Instance.ErrorsList.Count(e => e.Message == "Failed to offset curve"));
 
             var open = Polyline(0, 0, 10, 0);
             AssertBox(open.OffsetXY(1, 0.01).Single().GetBoundingBox(true), 0, -1, 10, -1);
-            Assert.Single(doc.Objects.FindByLayer(doc.Layers.FindName("Warnings")));
+            Assert.Equal(3, doc.Objects.FindByLayer(doc.Layers.FindName("Warnings")).Count());
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace Processes.Tools
             tool = processLibrary.Tools.FirstOrDefault(t => t.ToolNumber == process.Tool);
             if (tool == null)
             {
-                Log.Logger.RError(nameof(ToolManagement), "Failed to find Tool {ToolId} in Process Library", "Please Validate / Clean your library");
+                Log.Logger.RError(nameof(ToolManagement), "Failed to find Tool {ToolId} in Process Library", "Please Validate / Clean your library", process.Tool);
                 return true;
             }
 

@@ -8,7 +8,7 @@ namespace EvteTro.Colouring
     {
         public Color For(string key)
         {
-            return _dictionary.GetOrAdd(key, _colors[_pointer = (_pointer + 1) % _colors.Count]);
+            return _dictionary.GetOrAdd(key, k => _colors[_pointer = (_pointer + 1) % _colors.Count]);
         }
 
         public void AssignColours(IEnumerable<string> keys)

@@ -125,7 +125,7 @@ namespace EvteTro.DISerialization
             var uniqueCount = 2;
             while (File.Exists(t.FileName) && uniqueCount < 5000)
             {
-                t.FileName = t.FileName.Contains("_V")
+                t.FileName = Path.GetFileName(t.FileName).Contains("_V")
                     ? t.FileName.Substring(0, t.FileName.LastIndexOf('_')) + "_V" + uniqueCount +
                       GetExtOf<T>()
                     : t.FileName.Substring(0, t.FileName.LastIndexOf('.')) + "_V" + uniqueCount + GetExtOf<T>();
@@ -214,7 +214,7 @@ namespace EvteTro.DISerialization
                 {
                     var type = fileType.Value;
                     DefaultInstanceFilenames[fileType.Key.Name] =
-                        (ConstructFullPath(type) + "Default" + type.Name + type.ExtensionWithDot).Replace(" ", "");
+                        ConstructFullPath(type) + ("Default" + type.Name + type.ExtensionWithDot).Replace(" ", "");
                 }
             }
 

@@ -32,8 +32,8 @@ namespace EvteTro.Logging {
 			}
 
 			if (clearOldErrors) {
-				ErrorsList.Clear();
 				ClearAllErrorData();
+				ErrorsList.Clear();
 			}
 		}
 

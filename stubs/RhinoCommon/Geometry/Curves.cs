@@ -287,7 +287,7 @@ namespace Rhino.Geometry
             return inside ? PointContainment.Inside : PointContainment.Outside;
         }
 
-        /// <summary>Offsets with sharp corners; a positive distance lies to the right of the direction of travel.</summary>
+        /// <summary>Offsets with sharp corners; a positive distance lies to the right of the direction of travel. Null where the offset collapses the curve.</summary>
         public Curve[] Offset(Plane plane, double distance, double tolerance, CurveOffsetCornerStyle cornerStyle)
         {
             var points = Pts.Where((p, i) => i == 0 || p.DistanceTo(Pts[i - 1]) > 1e-12).ToList();
@@ -314,6 +314,8 @@ namespace Rhino.Geometry
             var result = new List<Point3d> { closed ? Corner(n - 1, 0, points[0]) : points[0] + shifts[0] };
             for (var i = 1; i < n; i++) result.Add(Corner(i - 1, i, points[i]));
             result.Add(closed ? result[0] : points[n] + shifts[n - 1]);
+            // An offset segment that runs against its original segment means the offset collapsed the curve.
+            if (Enumerable.Range(0, n).Any(i => Vector3d.Dot(result[i + 1] - result[i], points[i + 1] - points[i]) < 0)) return null;
             return new Curve[] { new PolylineCurve(result) };
         }
 

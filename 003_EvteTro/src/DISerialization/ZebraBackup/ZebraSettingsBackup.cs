@@ -17,7 +17,7 @@ namespace EvteTro.DISerialization.ZebraBackup
                     .GetFiles("*.zip")
                     .OrderByDescending(f => f.LastWriteTime).ToList();
                 var recentFile = files.FirstOrDefault();
-                if (recentFile == null || DateTime.Now.DayOfYear != recentFile.LastWriteTime.DayOfYear)
+                if (recentFile == null || DateTime.Now.Date != recentFile.LastWriteTime.Date)
                 {
                     SaveBackup();
                 }
