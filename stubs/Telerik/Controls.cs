@@ -5,6 +5,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -62,11 +63,15 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    /// <summary>A combo box whose SelectedItems may hold several items when AllowMultipleSelection is set.</summary>
+    /// <summary>
+    /// A combo box whose SelectedItems may hold several items when AllowMultipleSelection is set. Then text search
+    /// is off, so that the picked names written to Text do not select an item again.
+    /// </summary>
     public class RadComboBox : ComboBox
     {
         public static readonly DependencyProperty AllowMultipleSelectionProperty = DependencyProperty.Register(
-            nameof(AllowMultipleSelection), typeof(bool), typeof(RadComboBox), new PropertyMetadata(false));
+            nameof(AllowMultipleSelection), typeof(bool), typeof(RadComboBox),
+            new PropertyMetadata(false, (d, e) => ((RadComboBox)d).IsTextSearchEnabled = !(bool)e.NewValue));
 
         private bool _syncing;
 
@@ -116,7 +121,31 @@ namespace Telerik.Windows.Controls
 
     public enum NavigationViewDisplayMode { Minimal, Compact, Expanded }
 
-    public class RadNavigationViewItem : ListBoxItem { }
+    /// <summary>
+    /// An item whose page, held in Tag, is its logical child: the page's bindings find the window's names and
+    /// data whether or not it is the page showing.
+    /// </summary>
+    public class RadNavigationViewItem : ListBoxItem
+    {
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
+        {
+            base.OnPropertyChanged(e);
+            if (e.Property != TagProperty) return;
+            if (e.OldValue is FrameworkElement oldPage) RemoveLogicalChild(oldPage);
+            if (e.NewValue is FrameworkElement page) AddLogicalChild(page);
+        }
+
+        protected override IEnumerator LogicalChildren
+        {
+            get
+            {
+                var children = new ArrayList();
+                for (var child = base.LogicalChildren; child != null && child.MoveNext();) children.Add(child.Current);
+                if (Tag is FrameworkElement page) children.Add(page);
+                return children.GetEnumerator();
+            }
+        }
+    }
 
     /// <summary>A list of navigation items beside a content area.</summary>
     public class RadNavigationView : ListBox
@@ -157,9 +186,13 @@ namespace Telerik.Windows.Controls
         public bool? DialogResult { get; set; }
     }
 
-    /// <summary>A window with a header; Confirm asks a yes or no question.</summary>
+    /// <summary>
+    /// A window with a header; Confirm asks a yes or no question. Closing one shown with Show hides it, so that
+    /// Show opens it again; one shown with ShowDialog closes and ends with its DialogResult.
+    /// </summary>
     public class RadWindow : Window
     {
+        private bool _modal;
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
             nameof(Header), typeof(object), typeof(RadWindow), new PropertyMetadata(null, (d, e) => ((Window)d).Title = e.NewValue?.ToString()));
 
@@ -173,6 +206,21 @@ namespace Telerik.Windows.Controls
         public bool HideMinimizeButton { get => ResizeMode == ResizeMode.NoResize; set => ResizeMode = value ? ResizeMode.NoResize : ResizeMode.CanResize; }
         public bool IsTopmost { get => Topmost; set => Topmost = value; }
         public bool IsOpen => IsVisible;
+
+        public new bool? ShowDialog()
+        {
+            _modal = true;
+            try { return base.ShowDialog(); }
+            finally { _modal = false; }
+        }
+
+        protected override void OnClosing(CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (_modal || e.Cancel) return;
+            e.Cancel = true;
+            if (IsVisible) Hide();
+        }
 
         public static void Confirm(object content, EventHandler<WindowClosedEventArgs> closed)
         {

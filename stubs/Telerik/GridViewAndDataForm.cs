@@ -2,6 +2,8 @@
 // generates a labelled editor for each browsable property of its current item. Only what 001_ProcessesGUI uses.
 using System;
 using System.Collections;
+using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.ComponentModel.DataAnnotations;
 using System.Linq;
@@ -38,10 +40,42 @@ namespace Telerik.Windows.Controls
         };
     }
 
+    /// <summary>
+    /// A DataGrid whose auto-generated columns, one text column for each browsable property, come from the
+    /// items' runtime type: WPF's own take the declared item type, which for an interface leaves out the members
+    /// of its base interfaces.
+    /// </summary>
     public class RadGridView : DataGrid
     {
         public static readonly DependencyProperty ShowGroupPanelProperty = DependencyProperty.Register(
             nameof(ShowGroupPanel), typeof(bool), typeof(RadGridView), new PropertyMetadata(true));
+
+        private readonly List<DataGridColumn> _generatedColumns = new List<DataGridColumn>();
+        private Type _generatedFor;
+
+        protected override void OnAutoGeneratingColumn(DataGridAutoGeneratingColumnEventArgs e) => e.Cancel = true;
+
+        protected override void OnItemsChanged(NotifyCollectionChangedEventArgs e)
+        {
+            base.OnItemsChanged(e);
+            var type = Items.Cast<object>().FirstOrDefault(i => i != CollectionView.NewItemPlaceholder)?.GetType();
+            if (!AutoGenerateColumns || type == null || type == _generatedFor) return;
+            _generatedFor = type;
+            _generatedColumns.ForEach(c => Columns.Remove(c));
+            _generatedColumns.Clear();
+            foreach (var property in RadDataForm.BrowsableProperties(type))
+            {
+                var writable = property.SetMethod?.IsPublic == true;
+                var column = new DataGridTextColumn
+                {
+                    Header = property.GetCustomAttribute<DisplayAttribute>()?.GetName() ?? property.Name,
+                    IsReadOnly = !writable,
+                    Binding = new Binding(property.Name) { Mode = writable ? BindingMode.TwoWay : BindingMode.OneWay },
+                };
+                _generatedColumns.Add(column);
+                Columns.Add(column);
+            }
+        }
 
         public bool ShowGroupPanel
         {
@@ -113,11 +147,22 @@ namespace Telerik.Windows.Controls
         }
     }
 
-    /// <summary>Shows a field for each browsable public property of CurrentItem, in Display order.</summary>
+    /// <summary>
+    /// Shows a field for each browsable public property of CurrentItem, in Display order. The fields are made when
+    /// the form is shown, and again when CurrentItem changes while it is shown.
+    /// </summary>
     public class RadDataForm : ContentControl
     {
         public static readonly DependencyProperty CurrentItemProperty = DependencyProperty.Register(
-            nameof(CurrentItem), typeof(object), typeof(RadDataForm), new PropertyMetadata(null, (d, e) => ((RadDataForm)d).GenerateFields()));
+            nameof(CurrentItem), typeof(object), typeof(RadDataForm), new PropertyMetadata(null, (d, e) =>
+            {
+                if (((RadDataForm)d).IsLoaded) ((RadDataForm)d).GenerateFields();
+            }));
+
+        public RadDataForm()
+        {
+            Loaded += (_, _) => GenerateFields();
+        }
 
         public object CurrentItem
         {
@@ -135,10 +180,7 @@ namespace Telerik.Windows.Controls
             var fields = new StackPanel { DataContext = CurrentItem };
             Content = fields;
             if (CurrentItem == null || !AutoGenerateFields) return;
-            var properties = CurrentItem.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.GetIndexParameters().Length == 0 && p.GetCustomAttribute<BrowsableAttribute>()?.Browsable != false)
-                .OrderBy(p => p.GetCustomAttribute<DisplayAttribute>()?.GetOrder() ?? 0);
-            foreach (var property in properties)
+            foreach (var property in BrowsableProperties(CurrentItem.GetType()))
             {
                 var display = property.GetCustomAttribute<DisplayAttribute>();
                 var args = new AutoGeneratingFieldEventArgs(property.Name, new DataFormDataField
@@ -155,6 +197,10 @@ namespace Telerik.Windows.Controls
                 fields.Children.Add(field);
             }
         }
+
+        internal static IEnumerable<PropertyInfo> BrowsableProperties(Type type) => type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
+            .Where(p => p.GetIndexParameters().Length == 0 && p.GetCustomAttribute<BrowsableAttribute>()?.Browsable != false)
+            .OrderBy(p => p.GetCustomAttribute<DisplayAttribute>()?.GetOrder() ?? 0);
     }
 }
 
