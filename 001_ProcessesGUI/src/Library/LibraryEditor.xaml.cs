@@ -65,7 +65,7 @@ public class LibraryEditorViewModel : INotifyPropertyChanged
         get => _library;
         set
         {
-            if (Equals(value, _library))
+            if (ReferenceEquals(value, _library))
             {
                 return;
             }

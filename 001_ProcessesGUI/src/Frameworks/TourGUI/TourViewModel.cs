@@ -1,8 +1,9 @@
 /*
  * Walks the guided tour's steps for the callout: CurrentStep is the step shown, and the Previous,
  * Next and TourAgain commands move through the steps as the current step allows, reporting each
- * new index to the controller's callback. Setting IsTourStarted to true (the controller shows step
- * 0 itself) starts the walk again from the first step.
+ * new index to the controller's callback. Close reports the index past the last step, which ends
+ * the tour. Setting IsTourStarted to true (the controller shows step 0 itself) starts the walk
+ * again from the first step.
  */
 using System;
 using System.Collections.Generic;
@@ -44,6 +45,8 @@ public class TourViewModel : INotifyPropertyChanged
     public ICommand NextCommand => new DelegateCommand(_ => SetIndex(_index + 1, true), _ => CurrentStep?.IsNextStepEnabled == true);
 
     public ICommand TourAgainCommand => new DelegateCommand(_ => SetIndex(0, true), _ => CurrentStep?.IsTourAgainEnabled == true);
+
+    public ICommand CloseCommand => new DelegateCommand(_ => SetIndex(_steps.Count, true));
 
     private void SetIndex(int index, bool report)
     {

@@ -138,7 +138,7 @@ public static class ListViewSelectionSynchronizationByType
         var selectedItems = (IList)GetSelectedItems((ControlsListViewEx)sender);
 
         foreach (object item in args.RemovedItems)
-            selectedItems.Remove(item);
+            selectedItems.Remove(selectedItems.Cast<object>().FirstOrDefault(s => s.GetType() == item.GetType()));
 
         foreach (object item in args.AddedItems)
             selectedItems.Add(item);

@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
 using System.Windows.Input;
 using Processes;
 using Processes.LayerMap;
@@ -142,6 +143,7 @@ namespace ProcessesGUI.LayerMapping.Panel
         private void BtnAddLayerMapItem_Click(object sender, RoutedEventArgs e)
         {
             LayerMap.AddNew();
+            CheckLayerOrder();
         }
 
         private void BtnDeleteLayerMapItem_Click(object sender, RoutedEventArgs e)
@@ -151,6 +153,7 @@ namespace ProcessesGUI.LayerMapping.Panel
             {
                 LayerMap.Map.Remove(selected);
             }
+            CheckLayerOrder();
         }
 
         private void btnLayerUp_Click(object sender, RoutedEventArgs e)
@@ -160,6 +163,7 @@ namespace ProcessesGUI.LayerMapping.Panel
             {
                 LayerMap.MoveUp(selected);
             }
+            CheckLayerOrder();
         }
 
         private void btnLayerDown_Click(object sender, RoutedEventArgs e)
@@ -169,6 +173,16 @@ namespace ProcessesGUI.LayerMapping.Panel
             {
                 LayerMap.MoveDown(selected);
             }
+            CheckLayerOrder();
+        }
+
+        /// <summary>
+        /// Runs the numbering check again (LayerAutoOrderedConverter renumbers when AutoNumberLayers is on, and
+        /// otherwise shows the warning): the map's own order is not one of its binding's inputs.
+        /// </summary>
+        private void CheckLayerOrder()
+        {
+            BindingOperations.GetMultiBindingExpression(LayerOrderWarning, VisibilityProperty)?.UpdateTarget();
         }
 
         private void BtnPasteLayerProcess(object sender, RoutedEventArgs e)
