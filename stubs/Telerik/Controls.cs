@@ -192,7 +192,6 @@ namespace Telerik.Windows.Controls
     /// </summary>
     public class RadWindow : Window
     {
-        private bool _modal;
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register(
             nameof(Header), typeof(object), typeof(RadWindow), new PropertyMetadata(null, (d, e) => ((Window)d).Title = e.NewValue?.ToString()));
 
@@ -206,6 +205,8 @@ namespace Telerik.Windows.Controls
         public bool HideMinimizeButton { get => ResizeMode == ResizeMode.NoResize; set => ResizeMode = value ? ResizeMode.NoResize : ResizeMode.CanResize; }
         public bool IsTopmost { get => Topmost; set => Topmost = value; }
         public bool IsOpen => IsVisible;
+
+        private bool _modal;
 
         public new bool? ShowDialog()
         {
