@@ -91,7 +91,11 @@ namespace Telerik.Windows.Controls
         public Binding DataMemberBinding
         {
             get => Binding as Binding;
-            set => Binding = value;
+            set
+            {
+                Binding = value;
+                Header ??= value?.Path?.Path;
+            }
         }
 
         public string FilterMemberPath { get; set; }

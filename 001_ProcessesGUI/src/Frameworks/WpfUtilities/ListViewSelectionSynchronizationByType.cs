@@ -64,6 +64,13 @@ public static class ListViewSelectionSynchronizationByType
             collection.CollectionChanged -= SelectedItems_CollectionChanged;
 
             RemoveAssociation(collection, gridView);
+
+            // With no new collection, the old items are deselected by type here; the list's
+            // SelectionChanged is already unhooked, so nothing is written back.
+            if (args.NewValue == null)
+            {
+                SyncSelection(gridView, (IEnumerable)collection, null);
+            }
         }
 
         if (args.NewValue is INotifyCollectionChanged newCollection)
