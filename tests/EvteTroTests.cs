@@ -71,7 +71,7 @@ namespace Tests
             Assert.Equal("Backup Zip|*.zip", registry.FilterForText("ZebraSettingsBackup"));
             Assert.Equal(".zip", registry.ExtensionWithDotForText("ZebraSettingsBackup"));
             Assert.True(Directory.Exists(registry.GetDirectoryForText("ZebraSettingsBackup")));
-            Assert.Equal("Unknown |.txt", registry.FilterForText("Nothing"));
+            Assert.Equal("Unknown |*.txt", registry.FilterForText("Nothing"));
             Assert.Contains(RErrorManager.Instance.ErrorsList, e => e.Message.Contains("Nothing"));
 
             registry.FileName = @"D:\Shop\Config\Cutting\Registry.json";
@@ -136,6 +136,16 @@ namespace Tests
             Assert.Contains(RErrorManager.Instance.ErrorsList, e => e.Message == "Extract location not empty.");
             ZebraSettingsBackup.LoadBackup(@"/tmp\ZebraTest\E4\none.json");
             Assert.Same(restored, ZebraFileTypeRegistry.Instance);
+
+            Host.Wire("E4");
+            library = ZebraSerialization.Instance.LoadDefault<ProcessLibrary>();
+            ZebraSettingsBackup.SaveBackup(backup);
+            library.Name = "Kept";
+            library.Save();
+            File.Delete(Host.UnixPath(ZebraFileTypeRegistry.Instance.FileName));
+            Directory.CreateDirectory(Host.UnixPath(ZebraFileTypeRegistry.Instance.FileName));
+            ZebraSettingsBackup.ExtractAndLoadBackup(backup, ZebraFileTypeRegistry.Instance.FileName, true);
+            Assert.Equal("Kept", ZebraSerialization.Instance.Load<ProcessLibrary>(library.FileName).Name);
         }
 
         [Fact]
@@ -173,6 +183,9 @@ namespace Tests
             manager.LogMessageAndShowData(shown);
             manager.SetNotifyOnRError(false);
             Assert.False(shown.Shown);
+
+            Serilog.Core.Logger.None.RWarning("Test", "Cut {count} parts", "", 3);
+            Assert.Contains(manager.ErrorsList, e => e.Message == "Cut {count} parts");
         }
 
         class ShownError : RError
@@ -205,6 +218,9 @@ namespace Tests
             var items = new ObservableCollection<string> { "b2", "a1", "b1", "a2" };
             items.SortInPlaceOn(s => s[0]);
             Assert.Equal(new[] { "a1", "a2", "b2", "b1" }, items);
+            var repeated = new ObservableCollection<int> { 1, 0, 1, 0 };
+            repeated.SortInPlaceOn(n => n);
+            Assert.Equal(new[] { 0, 0, 1, 1 }, repeated);
             Assert.Equal(2, items.RemoveWhere(s => s.EndsWith("2")));
             Assert.Equal(new[] { "a1", "b1" }, items);
             var numbers = new List<int> { 5, -7, 3 };

@@ -125,7 +125,7 @@ namespace Tests
             Assert.Null(doc.GetImportedFilename());
             RhinoApp.WriteLine("Successfully read file \"C:\\cuts\\panel.dxf\"");
             Assert.Equal(@"C:\cuts\panel.dxf", doc.GetImportedFilename());
-            (doc.Name, doc.Path) = ("job.3dm", @"C:\jobs\");
+            (doc.Name, doc.Path) = ("job.3dm", @"C:\jobs\job.3dm");
             Assert.Equal(@"C:\jobs\job.3dm", doc.GetImportedFilename());
         }
 
@@ -144,6 +144,9 @@ namespace Tests
             Assert.Equal(new List<int> { 2, 0 }, tree.FindNearestN(new Point2d(1, 0.8), 2, 2, i => points[i]));
             Assert.Equal(new List<int> { 2 }, tree.FindNearestN(new Point2d(1, 0.8), 3, 1, i => points[i]));
             Assert.Empty(new RTree().FindNearestN(new Point2d(0, 0), 2, 1, i => points[i]));
+            var zeroWidth = System.Threading.Tasks.Task.Run(() => tree.FindNearestN(new Point2d(1, 0.8), 2, 0, i => points[i]));
+            Assert.True(zeroWidth.Wait(5000));
+            Assert.Equal(new List<int> { 2 }, zeroWidth.Result);
 
             var boxes = new[] { Square(1, 2), Square(3, 6), Square(7, 8) }.Select(c => c.GetBoundingBox(true)).ToArray();
             var boxTree = new RTree();
@@ -224,6 +227,9 @@ namespace Tests
             var open = Polyline(0, 0, 10, 0);
             AssertBox(open.OffsetXY(1, 0.01).Single().GetBoundingBox(true), 0, -1, 10, -1);
             Assert.Equal(3, doc.Objects.FindByLayer(doc.Layers.FindName("Warnings")).Count());
+
+            var chamfered = Polyline(0, 0, 20, 0, 20, 19, 19, 20, 0, 20, 0, 0);
+            Assert.Empty(chamfered.OffsetInternal(3, 0.01));
         }
 
         [Fact]
@@ -253,6 +259,8 @@ namespace Tests
             Assert.Equal(4, notified);
             manager.NotifyOnError = true;
             Assert.Equal(5, notified);
+            Serilog.Core.Logger.None.RInfo("Test", "Cut {count} parts", "", 4);
+            Assert.Contains(manager.ErrorsList, e => e.Message == "Cut {count} parts");
         }
 
         [Fact]

@@ -33,7 +33,7 @@ namespace Rhino
         public ViewTable Views { get; } = new ViewTable();
         public double ModelAbsoluteTolerance { get; set; } = 0.001;
 
-        /// <summary>The file name and folder of the document; null until the host names them.</summary>
+        /// <summary>The file name of the document and the full path of its file; null until the host names them.</summary>
         public string Name { get; set; }
         public string Path { get; set; }
     }

@@ -17,12 +17,12 @@ namespace ProcessesGUI.ProcessEditor
         private readonly IProcessConfig _part;
 
         private Image _configViewer;
-        private bool _isClosingWindow;
-        private bool _isOpeningWindow;
+        private volatile bool _isClosingWindow;
+        private volatile bool _isOpeningWindow;
 
         private RadWindow _popup;
 
-        private bool _showWindow;
+        private volatile bool _showWindow;
 
         public bool ShowWindow
         {

@@ -14,14 +14,14 @@ namespace ProcessesGUI.ProcessEditor
         private readonly bool _popupEditable;
         private ProcessViewer _processViewer;
 
-        private bool _isClosingWindow;
-        private bool _isOpeningWindow;
+        private volatile bool _isClosingWindow;
+        private volatile bool _isOpeningWindow;
 
         private RadWindow _popup;
 
         private IProcess _process;
 
-        private bool _showWindow;
+        private volatile bool _showWindow;
 
         public IProcess Process
         {

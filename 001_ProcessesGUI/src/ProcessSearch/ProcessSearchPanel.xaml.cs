@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
@@ -167,15 +168,27 @@ namespace ProcessesGUI.ProcessSearch
             {
                 editor.UpdateSearchCriteria();
                 editor.AssignDataBindings(editor.ProcessSearchGrid);
-                editor.ProcessLibrary.Processes.CollectionChanged += (o, args) =>
+                if (e.OldValue is ProcessLibrary oldLibrary)
                 {
-                    editor.UpdateSearchCriteria();
-                };
-                editor.ProcessLibrary.TagTypes.CollectionChanged += (o, args) =>
+                    oldLibrary.Processes.CollectionChanged -= editor.ProcessesChanged;
+                    oldLibrary.TagTypes.CollectionChanged -= editor.TagTypesChanged;
+                }
+                if (editor.ProcessLibrary != null)
                 {
-                    editor.AssignDataBindings(editor.ProcessSearchGrid);
-                };
+                    editor.ProcessLibrary.Processes.CollectionChanged += editor.ProcessesChanged;
+                    editor.ProcessLibrary.TagTypes.CollectionChanged += editor.TagTypesChanged;
+                }
             }
+        }
+
+        private void ProcessesChanged(object sender, NotifyCollectionChangedEventArgs args)
+        {
+            UpdateSearchCriteria();
+        }
+
+        private void TagTypesChanged(object sender, NotifyCollectionChangedEventArgs args)
+        {
+            AssignDataBindings(ProcessSearchGrid);
         }
 
         public ProcessLibrary ProcessLibrary
@@ -322,14 +335,20 @@ namespace ProcessesGUI.ProcessSearch
 
         private void ProcessSearchGridOnLoaded(object sender, RoutedEventArgs a)
         {
-            ProcessSearchGrid.GotFocus += (s, e) =>
-            {
-                HasFocus = true;
-            };
-            ProcessSearchGrid.LostFocus += (s, e) =>
-            {
-                HasFocus = false;
-            };
+            ProcessSearchGrid.GotFocus -= ProcessSearchGridOnGotFocus;
+            ProcessSearchGrid.GotFocus += ProcessSearchGridOnGotFocus;
+            ProcessSearchGrid.LostFocus -= ProcessSearchGridOnLostFocus;
+            ProcessSearchGrid.LostFocus += ProcessSearchGridOnLostFocus;
+        }
+
+        private void ProcessSearchGridOnGotFocus(object s, RoutedEventArgs e)
+        {
+            HasFocus = true;
+        }
+
+        private void ProcessSearchGridOnLostFocus(object s, RoutedEventArgs e)
+        {
+            HasFocus = false;
         }
     }
 

@@ -39,7 +39,7 @@ namespace Processes.Configs
 
         [Display(Name = "Depth Adjust (mm)", Order = 6)]
         [Description("Small depth adjustment.")]
-        [Range(-2, 200, ErrorMessage = "Only small depth Adjustments are permitted")]
+        [Range(-2, 2, ErrorMessage = "Only small depth Adjustments are permitted")]
         public float DepthAdjust { get; set; }
 
         [Display(Name = "Spoil Board Height (mm)", Order = 7)]

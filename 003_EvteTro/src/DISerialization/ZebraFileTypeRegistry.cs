@@ -312,12 +312,12 @@ namespace EvteTro.DISerialization
 
         public string FilterForText(string name)
         {
-            return CheckTextRegistration(name)?.Filter ?? "Unknown |.txt";
+            return CheckTextRegistration(name)?.Filter ?? "Unknown |*.txt";
         }
 
         public string ExtensionWithDotForText(string name)
         {
-            return CheckTextRegistration(name)?.ExtensionWithDot ?? "txt";
+            return CheckTextRegistration(name)?.ExtensionWithDot ?? ".txt";
         }
 
         public void UpdateSettingsForText(ZebraTextFileType fileType, string fileName)

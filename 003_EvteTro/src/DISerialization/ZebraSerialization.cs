@@ -157,8 +157,9 @@ namespace EvteTro.DISerialization
             try
             {
                 var s = JsonConvert.SerializeObject(obj, Formatting.Indented, Settings);
-                Directory.CreateDirectory(Path.GetDirectoryName(objFileName) ??
-                                          throw new InvalidOperationException("Bad Directory name"));
+                var directory = Path.GetDirectoryName(objFileName) ??
+                                throw new InvalidOperationException("Bad Directory name");
+                if (directory.Length > 0) Directory.CreateDirectory(directory);
                 File.WriteAllText(objFileName, s);
                 return true;
             }

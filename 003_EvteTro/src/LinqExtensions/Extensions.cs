@@ -178,7 +178,8 @@ namespace EvteTro.LinqExtensions {
 					.Select(e => e.t)
 					.ToList();
 
-			for (var i = 0; i < sortedItems.Count; i++) collection.Move(collection.IndexOf(sortedItems[i]), i);
+			// Each item is looked for from i on, so an equal item already placed before i stays there.
+			for (var i = 0; i < sortedItems.Count; i++) collection.Move(collection.Skip(i).ToList().IndexOf(sortedItems[i]) + i, i);
 		}
 
 		public static Dictionary<TK, List<TV>> ToDictionaryBy<TK, TV>(this IEnumerable<TV> enumerable,

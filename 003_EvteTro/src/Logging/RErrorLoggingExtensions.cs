@@ -37,8 +37,9 @@ namespace EvteTro.Logging {
 		public static string RenderMessage(ILogger logger, string message, object[] logParams) {
 			logger.BindMessageTemplate(message, logParams, out var tmp, out var logParamsDict);
 
-			var dict = logParamsDict.ToDictionary(p => p.Name, p => p.Value);
-			var rendered = tmp.Render(dict);
+			// A logger that cannot bind (a silent one, or a null message) gives no template: keep the message.
+			var dict = logParamsDict?.ToDictionary(p => p.Name, p => p.Value);
+			var rendered = tmp?.Render(dict) ?? message;
 			return rendered;
 		}
 

@@ -10,7 +10,7 @@ namespace TorvaRen.Serialization {
 				return base.ReadJson(reader, objectType, existingValue, serializer);
 			}
 			catch (Exception) {
-				return Enum.Parse(objectType, "0");
+				return Enum.Parse(Nullable.GetUnderlyingType(objectType) ?? objectType, "0");
 			}
 		}
 	}

@@ -18,7 +18,7 @@ namespace ZebraUtilities.DISerialization
             }
             catch (Exception)
             {
-                return Enum.Parse(objectType, "0");
+                return Enum.Parse(Nullable.GetUnderlyingType(objectType) ?? objectType, "0");
             }
         }
     }

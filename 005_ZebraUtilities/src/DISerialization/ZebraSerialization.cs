@@ -109,7 +109,8 @@ namespace ZebraUtilities.DISerialization
             try
             {
                 var a = JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, Settings);
-                Directory.CreateDirectory(Path.GetDirectoryName(objFileName) ?? throw new InvalidOperationException("Bad Directory name"));
+                var directory = Path.GetDirectoryName(objFileName) ?? throw new InvalidOperationException("Bad Directory name");
+                if (directory.Length > 0) Directory.CreateDirectory(directory);
                 File.WriteAllText(objFileName, a);
             }
             catch (Exception ex)

@@ -212,9 +212,10 @@ namespace ZebraUtilities.LinqExtensions
                 .ToList();
 
             // Moves items within the same instance instead of replacing it; each IndexOf scan
-            // makes the loop quadratic in the item count.
+            // makes the loop quadratic in the item count. The scan starts at i, so an equal item
+            // already placed before i stays there.
             for (int i = 0; i < sortedCopy.Count; i++)
-                collection.Move(collection.IndexOf(sortedCopy[i]), i);
+                collection.Move(collection.Skip(i).ToList().IndexOf(sortedCopy[i]) + i, i);
         }
 
         /// <summary>

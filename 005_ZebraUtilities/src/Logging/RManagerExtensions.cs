@@ -101,13 +101,14 @@ namespace ZebraUtilities.Logging
                 out IEnumerable<LogEventProperty> boundProperties);
 
             // Only the caller's arguments are bound here, so owner and remedy stay out of the
-            // rendered text; keys are placeholder names.
+            // rendered text; keys are placeholder names. A logger that cannot bind (a silent one,
+            // or a null message) gives neither, and the message is kept as it is.
             Dictionary<string, LogEventPropertyValue> dictionary
-                = boundProperties.ToDictionary(prop => prop.Name, prop => prop.Value);
+                = boundProperties?.ToDictionary(prop => prop.Name, prop => prop.Value);
 
             // Substitutes values into the message, e.g. 'Found {Count} gaps' with 3 becomes 'Found
             // 3 gaps'.
-            var renderedMessage = template.Render(dictionary);
+            var renderedMessage = template?.Render(dictionary) ?? message;
 
             // Deep copy the geometry passed in
             var geom = geometry?

@@ -24,7 +24,7 @@ namespace ZebraUtilities.RhinoExtensions {
 
         public static string GetImportedFilename(this RhinoDoc doc) {
             if (doc.Name != null && doc.Path != null) {
-                return Path.Combine(doc.Path, doc.Name);
+                return doc.Path;
             }
 
             // Under Rhino 8, external app cannot easily access saved filename.

@@ -109,7 +109,7 @@ namespace ZebraUtilities.RhinoExtensions {
 
         private static IEnumerable<Curve> ExplodeAtDiscontinuities(this Curve curve) {
             var start = curve.Domain.T1;
-            var parameter = 0.0;
+            var parameter = curve.Domain.T0;
             while (curve.GetNextDiscontinuity(Continuity.Gsmooth_continuous, parameter, start, out var continuityParameter)) {
                 var smallerCurve = curve.Trim(parameter, continuityParameter);
                 if (smallerCurve != null) {

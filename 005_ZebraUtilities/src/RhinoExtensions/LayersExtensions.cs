@@ -53,16 +53,16 @@ namespace ZebraUtilities.RhinoExtensions {
                 foreach (var layer in doc.Layers.ToArray()) {
                     if (doc.IsManagedLayer(layer) && !layer.IsRootLayer()) {
                         foreach (var rhObj in doc.Objects.FindByLayer(layer).ToList()) {
-                            success = success && doc.Objects.Purge(rhObj);
+                            success &= doc.Objects.Purge(rhObj);
                         }
-                        success = success && doc.Layers.Purge(layer.Index, true);
+                        success &= doc.Layers.Purge(layer.Index, true);
                     }
                 }
 
                 // In test suite, we repeatedly delete the root layer and recreate it,
                 // but Rhino doesn't seem to reuse the Guid, or we go wrong somewhere
                 if (clearRoot) {
-                    success = success && doc.DeleteManagedLayer(ManagedLayers.Root);
+                    success &= doc.DeleteManagedLayer(ManagedLayers.Root);
                 }
             }
             if (!success) {

@@ -37,9 +37,9 @@ namespace ZebraUtilities.RhinoExtensions
 
             // Combining regions splits the joined offset where it crosses itself. Only closed
             // boundaries lying inside the original curve are kept, so loops that fold outward are
-            // discarded.
+            // discarded. No regions (null) leaves the result empty.
             var testBrep1 = Curve.CreateBooleanRegions( curves, Plane.WorldXY, true, tolerance);
-            for(var i =0; i < testBrep1.RegionCount; i++)
+            for(var i =0; i < (testBrep1?.RegionCount ?? 0); i++)
             {
                 foreach(var reg in Curve.JoinCurves(testBrep1.RegionCurves(i)))
                 {

@@ -358,9 +358,9 @@ namespace Rhino.Geometry
             return result.ToArray();
         }
 
-        /// <summary>Each closed curve that is given bounds one region of its own.</summary>
+        /// <summary>Each closed curve that is given bounds one region of its own; no curves at all give null, the host's failure.</summary>
         public static CurveBooleanRegions CreateBooleanRegions(IEnumerable<Curve> curves, Plane plane, bool combineRegions, double tolerance) =>
-            new CurveBooleanRegions(curves.Where(c => c != null && c.IsClosed).ToList());
+            curves.Any() ? new CurveBooleanRegions(curves.Where(c => c != null && c.IsClosed).ToList()) : null;
 
         public static RegionContainment PlanarClosedCurveRelationship(Curve curveA, Curve curveB, Plane testPlane, double tolerance)
         {

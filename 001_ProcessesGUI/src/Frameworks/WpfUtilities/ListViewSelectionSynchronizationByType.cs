@@ -3,9 +3,10 @@
  * ways, matching items by runtime type rather than by identity. Setting the attached property
  * hooks the list's SelectionChanged and the collection's CollectionChanged events, files the list
  * under that collection in a static registry, then pushes the collection's current items into the
- * list's selection. Changes the user makes in the list are copied into the collection. Changes to
- * the collection are pushed to every list registered under it, with a static flag stopping those
- * pushes from being echoed back.
+ * list's selection. The registry holds the lists weakly, so a closed window's lists are released
+ * even when the attached property is never reset. Changes the user makes in the list are copied
+ * into the collection. Changes to the collection are pushed to every list registered under it,
+ * with a static flag stopping those pushes from being echoed back.
  */
 using System;
 using System.Collections;
@@ -30,12 +31,12 @@ public static class ListViewSelectionSynchronizationByType
                                             new PropertyMetadata(null, OnSelectedItemsChanged));
 
     /// <summary>
-    /// Each entry pairs a weak reference to a bound collection with the lists bound to it, so one
-    /// collection can drive several lists. Lookups scan the entries in order and compare by
-    /// reference.
+    /// Each entry pairs a weak reference to a bound collection with weak references to the lists
+    /// bound to it, so one collection can drive several lists. Lookups scan the entries in order
+    /// and compare by reference.
     /// </summary>
-    private static readonly List<Tuple<WeakReference, List<ControlsListViewEx>>> collectionToGridViews
-        = new List<Tuple<WeakReference, List<ControlsListViewEx>>>();
+    private static readonly List<Tuple<WeakReference, List<WeakReference>>> collectionToGridViews
+        = new List<Tuple<WeakReference, List<WeakReference>>>();
 
     /// <summary>
     /// True while selection is being pushed into the lists, so GridView_SelectionChanged ignores
@@ -92,7 +93,7 @@ public static class ListViewSelectionSynchronizationByType
     }
 
     private static void AddAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView) =>
-        GetOrCreateGridViews(collection).Add(gridView);
+        GetOrCreateGridViews(collection).Add(new WeakReference(gridView));
 
     /// <summary>
     /// Walks the registry backwards so that RemoveAt does not shift unvisited entries. It drops
@@ -115,7 +116,7 @@ public static class ListViewSelectionSynchronizationByType
     /// Returns the list set for this exact collection instance. If there is none, it adds an empty
     /// entry, which CleanUp later removes.
     /// </summary>
-    private static List<ControlsListViewEx> GetOrCreateGridViews(INotifyCollectionChanged collection)
+    private static List<WeakReference> GetOrCreateGridViews(INotifyCollectionChanged collection)
     {
         for (int index = 0; index < collectionToGridViews.Count; index++)
         {
@@ -126,9 +127,9 @@ public static class ListViewSelectionSynchronizationByType
         }
 
         collectionToGridViews.Add(
-                                  new Tuple<WeakReference, List<ControlsListViewEx>>(
+                                  new Tuple<WeakReference, List<WeakReference>>(
                                        new WeakReference(collection),
-                                       new List<ControlsListViewEx>()));
+                                       new List<WeakReference>()));
 
         return collectionToGridViews[collectionToGridViews.Count - 1].Item2;
     }
@@ -162,7 +163,7 @@ public static class ListViewSelectionSynchronizationByType
     {
         isSyncingSelection = true;
 
-        foreach (ControlsListViewEx gridView in GetOrCreateGridViews(collection))
+        foreach (ControlsListViewEx gridView in GetOrCreateGridViews(collection).Select(g => g.Target).OfType<ControlsListViewEx>())
         {
             SyncSelection(gridView, oldItems, newItems);
         }
@@ -189,11 +190,11 @@ public static class ListViewSelectionSynchronizationByType
 
     private static void RemoveAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView)
     {
-        List<ControlsListViewEx> gridViews = GetOrCreateGridViews(collection);
+        List<WeakReference> gridViews = GetOrCreateGridViews(collection);
 
-        gridViews.Remove(gridView);
+        gridViews.RemoveAll(g => !g.IsAlive || ReferenceEquals(g.Target, gridView));
 
-        // CleanUp runs only when this collection's last list has been detached.
+        // CleanUp runs only when this collection's last list has been detached or released.
         if (gridViews.Count == 0)
         {
             CleanUp();

@@ -25,7 +25,8 @@ namespace ProcessesGUI.LayerMapping.Panel
             "SelectedProcess",  typeof(IProcess), typeof(LayerMappingPanel), new PropertyMetadata(default(IProcess)));
 
         public static readonly DependencyProperty CanEditLayersProperty = DependencyProperty.Register(
-            "CanEditLayers",  typeof(bool), typeof(LayerMappingPanel), new PropertyMetadata(true));
+            "CanEditLayers",  typeof(bool), typeof(LayerMappingPanel),
+            new PropertyMetadata(true, (d, e) => ((LayerMappingPanel)d).OnPropertyChanged(nameof(CannotEditLayers))));
 
         public static readonly DependencyProperty ProcessLibraryProperty = DependencyProperty.Register(
             "ProcessLibrary", typeof (ProcessLibrary), typeof (LayerMappingPanel), new FrameworkPropertyMetadata(OnLibraryChanged)
@@ -37,7 +38,8 @@ namespace ProcessesGUI.LayerMapping.Panel
             "CanSaveToLibrary", typeof (bool), typeof (LayerMappingPanel), new PropertyMetadata(true));
 
         public static readonly DependencyProperty AutoNumberLayersProperty = DependencyProperty.Register(
-            "AutoNumberLayers", typeof (bool), typeof (LayerMappingPanel), new PropertyMetadata(true));
+            "AutoNumberLayers", typeof (bool), typeof (LayerMappingPanel),
+            new PropertyMetadata(true, (d, e) => ((LayerMappingPanel)d).OnPropertyChanged(nameof(ManualLayerNumber))));
 
         public static readonly DependencyProperty SelectedLayerPairProperty = DependencyProperty.Register(
             "SelectedLayerPair", typeof(LayerPair), typeof(LayerMappingPanel), new PropertyMetadata(SelectedLayerPairChangedCallback));
@@ -228,9 +230,15 @@ namespace ProcessesGUI.LayerMapping.Panel
 
         private void LayerMappingOnLoaded(object sender, RoutedEventArgs a)
         {
-            LayerMapping.GotFocus += (s, e) => HasFocus = true;
-            LayerMapping.LostFocus += (s, e) => HasFocus = false;
+            LayerMapping.GotFocus -= LayerMappingOnGotFocus;
+            LayerMapping.GotFocus += LayerMappingOnGotFocus;
+            LayerMapping.LostFocus -= LayerMappingOnLostFocus;
+            LayerMapping.LostFocus += LayerMappingOnLostFocus;
         }
+
+        private void LayerMappingOnGotFocus(object s, RoutedEventArgs e) => HasFocus = true;
+
+        private void LayerMappingOnLostFocus(object s, RoutedEventArgs e) => HasFocus = false;
 
         public bool _hasFocus;
 

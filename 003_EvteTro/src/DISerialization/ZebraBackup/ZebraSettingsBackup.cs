@@ -33,14 +33,14 @@ namespace EvteTro.DISerialization.ZebraBackup
             }
         }
 
-        public static void SaveBackup(string filename = null)
+        public static bool SaveBackup(string filename = null)
         {
             var registry = ZebraFileTypeRegistry.Instance;
             if (!registry.Save())
             {
                 Log.Logger.RError(nameof(ZebraSettingsBackup), "Failed to save backup - registry failed to save",
                     "Please Report to developers.");
-                return;
+                return false;
             }
 
             if (filename == null)
@@ -59,11 +59,13 @@ namespace EvteTro.DISerialization.ZebraBackup
                                           throw new ArgumentNullException(nameof(filename)));
                 ZipFile.CreateFromDirectory(registry.SettingsRoot(), filename);
                 Log.Information("Saved Backup of {SettingsRoot} to {BackupPath}", registry.SettingsRoot(), filename);
+                return true;
             }
             catch (Exception e)
             {
                 Log.Logger.RError(nameof(ZebraSettingsBackup), e, "Failed to save backup",
                     "Please Report to developers.");
+                return false;
             }
         }
 
@@ -95,7 +97,11 @@ namespace EvteTro.DISerialization.ZebraBackup
                     }
                 }
 
-                SaveBackup();
+                // Overwriting clears the folder: without a safety copy of the current settings, stop.
+                if (!SaveBackup() && overwrite)
+                {
+                    return;
+                }
                 Log.Information("Clearing Directory {extractDirectory}", saveFolder);
                 Directory.Delete(saveFolder, true);
                 Log.Information("Extracting to Directory {extractDirectory}", saveFolder);

@@ -81,11 +81,12 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
 
         /// <summary>
         /// Returns up to n ids, nearest first. Distance seeds the acceptance limit until a hit is
-        /// stored.
+        /// stored. A zero width becomes 1 so that doubling can grow it.
         /// </summary>
         public static List<int> FindNearestN(this RTree tree, Point2d target, int n, double worldWidth,
             Func<int, Point2d> idToPosition)
         {
+            if (worldWidth == 0) worldWidth = 1;
             while (tree.Count > 0)
             {
                 var target3d = new Point3d(target.X, target.Y, 0);
