@@ -1,6 +1,6 @@
 // Stand-in for RhinoCommon, the API of the CAD host (not served). Curves are held as polylines (arcs
 // and circles sampled in short segments) and their parameter is the length along the curve. Only
-// the members that 005_ZebraUtilities calls, computed from the curve's points.
+// the members that ZebraUtilities calls, computed from the curve's points.
 using System;
 using System.Collections.Generic;
 using System.Linq;

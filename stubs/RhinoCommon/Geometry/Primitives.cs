@@ -1,5 +1,5 @@
 // Stand-in for RhinoCommon, the API of the CAD host (not served): plain value types with their math,
-// only the members that 005_ZebraUtilities and its host part call.
+// only the members that ZebraUtilities and its host part call.
 using System;
 using System.Collections.Generic;
 using System.Linq;
