@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WPF (not served): a callout shown in a popup beside a target element.
-// Only what 001_ProcessesGUI uses; animations are not played.
+// Only what ProcessesGUI uses; animations are not played.
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WPF (not served): plain controls derived from the nearest WPF ones, with only
-// the members, dependency properties and events that 001_ProcessesGUI uses.
+// the members, dependency properties and events that ProcessesGUI uses.
 using System;
 using System.Collections;
 using System.Collections.Generic;

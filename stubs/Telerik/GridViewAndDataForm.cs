@@ -1,5 +1,5 @@
 // Stand-in for Telerik UI for WPF (not served): the grid view on WPF's DataGrid, and a data form that
-// generates a labelled editor for each browsable property of its current item. Only what 001_ProcessesGUI uses.
+// generates a labelled editor for each browsable property of its current item. Only what ProcessesGUI uses.
 using System;
 using System.Collections;
 using System.Collections.Generic;

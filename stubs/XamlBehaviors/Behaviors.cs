@@ -1,5 +1,5 @@
 // Stand-in for Microsoft.Xaml.Behaviors (not served): Behavior<T>, the Interaction.Behaviors attached
-// collection that attaches them, and ActionCommand. Only what 001_ProcessesGUI uses.
+// collection that attaches them, and ActionCommand. Only what ProcessesGUI uses.
 using System;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
