@@ -19,23 +19,23 @@ namespace EvteTro.Annotation
             Type type = typeof(T);
             foreach (string name in System.Enum.GetNames(type))
             {
-                FieldInfo? fi = type.GetField(name);
-                Attribute ca = fi?.GetCustomAttribute(typeof(DescriptionAttribute));
-                string ma = ca is DescriptionAttribute { Description: { } } uD ? uD.Description : name;
+                FieldInfo? field = type.GetField(name);
+                Attribute attribute = field?.GetCustomAttribute(typeof(DescriptionAttribute));
+                string friendlyName = attribute is DescriptionAttribute { Description: { } } description ? description.Description : name;
                 T value = (T)System.Enum.Parse(type, name);
-                _reverseLookup[ma] = value; _lookupFriendlyName[value] = ma;
+                _reverseLookup[friendlyName] = value; _lookupFriendlyName[value] = friendlyName;
             }
         }
 
         public override object ConvertTo(ITypeDescriptorContext context, CultureInfo culture, object value, Type destinationType)
         {
-            if (destinationType == typeof(string) && value is T e) return _lookupFriendlyName.TryGetValue(e, out string fN) ? fN : e.ToString();
+            if (destinationType == typeof(string) && value is T e) return _lookupFriendlyName.TryGetValue(e, out string friendlyName) ? friendlyName : e.ToString();
             return base.ConvertTo(context, culture, value, destinationType);
         }
 
         public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
         {
-            if (value is string s && _reverseLookup.TryGetValue(s, out T tV)) return tV;
+            if (value is string s && _reverseLookup.TryGetValue(s, out T enumValue)) return enumValue;
             return base.ConvertFrom(context, culture, value);
         }
     }

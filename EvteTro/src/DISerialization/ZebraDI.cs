@@ -11,10 +11,10 @@ using Autofac;
 
 namespace EvteTro.DISerialization {
 /// <summary>
-/// Everything derived from RDI Extendable should be an implementation of some interface
-/// You can invoke, other rdi extendables to do stuff
-/// You can also invoke rdiextendable stuff in your constructors, allowing for chaining of RDIs
-/// RDIs are very powerful things- sometimes too powerful.
+/// Everything derived from IZebraExtendable should be an implementation of some interface
+/// You can invoke, other Zebra extendables to do stuff
+/// You can also invoke Zebra extendable stuff in your constructors, allowing for chaining of extendables
+/// Extendables are very powerful things- sometimes too powerful.
 /// </summary>
 	public class ZebraDI {
 		public static ZebraDI Instance;
@@ -54,8 +54,7 @@ namespace EvteTro.DISerialization {
 						AppDomain.CurrentDomain.AssemblyResolve += (sender, args) => {
 							var assemblyPath = Path.Combine(pluginDirectory, new AssemblyName(args.Name).Name + ".dll");
 							if (!File.Exists(assemblyPath)) return null;
-							var assembly = Assembly.LoadFrom(assemblyPath);
-							return assembly;
+							return Assembly.LoadFrom(assemblyPath);
 						};
 					}
 					catch (Exception e) {
@@ -106,21 +105,21 @@ namespace EvteTro.DISerialization {
 		private static IContainer BuildContainer(List<Assembly> assemblies) {
 			assemblies = assemblies ?? new List<Assembly>();
 			assemblies.Insert(0, Assembly.GetAssembly(typeof(ZebraDI)));
-			var cb = new ContainerBuilder();
-			cb.RegisterLogger();
+			var builder = new ContainerBuilder();
+			builder.RegisterLogger();
 
 			foreach (var assembly in assemblies) {
 
-				cb.RegisterAssemblyTypes(assembly)
+				builder.RegisterAssemblyTypes(assembly)
 					.AssignableTo<IZebraExtendable>()
 					.AsImplementedInterfaces();
 
-				cb.RegisterAssemblyTypes(assembly)
+				builder.RegisterAssemblyTypes(assembly)
 					.AssignableTo<IFileSaveable>()
 					.AsImplementedInterfaces();
 			}
 
-			return cb.Build();
+			return builder.Build();
 		}
 	}
 }

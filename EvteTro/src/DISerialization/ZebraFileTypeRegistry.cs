@@ -300,9 +300,9 @@ namespace EvteTro.DISerialization
 
         private ZebraTextFileType CheckTextRegistration(string name)
         {
-            if (TextFileTypes.TryGetValue(name, out var ft))
+            if (TextFileTypes.TryGetValue(name, out var fileType))
             {
-                return ft;
+                return fileType;
             }
 
             Log.Logger.RError(nameof(ZebraFileTypeRegistry),

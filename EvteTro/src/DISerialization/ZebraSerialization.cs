@@ -28,8 +28,8 @@ namespace EvteTro.DISerialization
 
             Settings.Converters.Add(
                 new StringEnumConverter(new CamelCaseNamingStrategy(), true));
-            var jcType = typeof(JsonConverter);
-            foreach (var type in di.AllExtensionPoints().Where(t => jcType.IsAssignableFrom(t)))
+            var converterType = typeof(JsonConverter);
+            foreach (var type in di.AllExtensionPoints().Where(t => converterType.IsAssignableFrom(t)))
             {
                 Settings.Converters.Add(Activator.CreateInstance(type) as JsonConverter);
             }
@@ -90,8 +90,8 @@ namespace EvteTro.DISerialization
         {
             try
             {
-                var s = File.ReadAllText(fileName);
-                var t = JsonConvert.DeserializeObject<T>(s, Settings);
+                var json = File.ReadAllText(fileName);
+                var t = JsonConvert.DeserializeObject<T>(json, Settings);
                 if (t == null)
                 {
                     throw new ArgumentNullException();
@@ -119,8 +119,7 @@ namespace EvteTro.DISerialization
             try
             {
                 fileName = ZebraFileTypeRegistry.Instance.GetDefaultInstanceFilename<T>();
-                var t = Load<T>(fileName, silent) ?? throw new ArgumentNullException();
-                return t;
+                return Load<T>(fileName, silent) ?? throw new ArgumentNullException();
             }
             catch (Exception e)
             {
@@ -156,11 +155,11 @@ namespace EvteTro.DISerialization
         {
             try
             {
-                var s = JsonConvert.SerializeObject(obj, Formatting.Indented, Settings);
+                var json = JsonConvert.SerializeObject(obj, Formatting.Indented, Settings);
                 var directory = Path.GetDirectoryName(objFileName) ??
                                 throw new InvalidOperationException("Bad Directory name");
                 if (directory.Length > 0) Directory.CreateDirectory(directory);
-                File.WriteAllText(objFileName, s);
+                File.WriteAllText(objFileName, json);
                 return true;
             }
             catch (Exception e)

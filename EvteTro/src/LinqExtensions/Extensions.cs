@@ -13,13 +13,13 @@ namespace EvteTro.LinqExtensions {
 
 		private int _id;
 
-		public int For(T txt) {
+		public int For(T item) {
 			//Really - only works for ByRef objects
-			if (_dictionary.TryGetValue(txt, out var val)) return val;
+			if (_dictionary.TryGetValue(item, out var id)) return id;
 
 			try {
 				_sema.Wait();
-				return _dictionary.TryAdd(txt, _id + 1) ? ++_id : _dictionary[txt];
+				return _dictionary.TryAdd(item, _id + 1) ? ++_id : _dictionary[item];
 			}
 			finally {
 				_sema.Release();
@@ -57,9 +57,9 @@ namespace EvteTro.LinqExtensions {
 		}
 
 		public static bool ContainsType<T, K>(this IEnumerable<T> items, out K found) where K : T {
-			foreach (var typOther in items) {
-				if (typOther is K t) {
-					found = t;
+			foreach (var item in items) {
+				if (item is K match) {
+					found = match;
 					return true;
 				}
 			}
@@ -97,12 +97,12 @@ namespace EvteTro.LinqExtensions {
 		}
 
 		public static List<T> EmptyList<T>(int length) {
-			var res = new List<T>(length);
+			var list = new List<T>(length);
 			// This is safe to do because we currently don't have any sparse Lists - all items are always present
-			for (var i = 0; i < length; i++) res.Add(default);
+			for (var i = 0; i < length; i++) list.Add(default);
 
 
-			return res;
+			return list;
 		}
 
 		public static int LastIndexOf<T>(this Collection<T> list, Predicate<T> test) {
@@ -129,11 +129,11 @@ namespace EvteTro.LinqExtensions {
 			var minimum = items[0];
 			var minimizer = selector(minimum);
 			foreach (var item in items.Skip(1)) {
-				var res = selector(item);
-				if (min && comparer.Compare(minimizer, res) > 0
-				    || !min && comparer.Compare(minimizer, res) < 0
+				var value = selector(item);
+				if (min && comparer.Compare(minimizer, value) > 0
+				    || !min && comparer.Compare(minimizer, value) < 0
 				) {
-					minimizer = res;
+					minimizer = value;
 					minimum = item;
 				}
 			}
@@ -146,14 +146,14 @@ namespace EvteTro.LinqExtensions {
 		}
 
 		public static int RemoveWhere<T>(this ObservableCollection<T> items, Predicate<T> test) {
-			var cnt = 0;
+			var removed = 0;
 			for (var i = items.Count - 1; i >= 0; i--)
 				if (test(items[i])) {
 					items.RemoveAt(i);
-					cnt++;
+					removed++;
 				}
 
-			return cnt;
+			return removed;
 		}
 
 		/// <summary>

@@ -35,12 +35,11 @@ namespace EvteTro.Logging {
 		}
 
 		public static string RenderMessage(ILogger logger, string message, object[] logParams) {
-			logger.BindMessageTemplate(message, logParams, out var tmp, out var logParamsDict);
+			logger.BindMessageTemplate(message, logParams, out var template, out var boundProperties);
 
 			// A logger that cannot bind (a silent one, or a null message) gives no template: keep the message.
-			var dict = logParamsDict?.ToDictionary(p => p.Name, p => p.Value);
-			var rendered = tmp?.Render(dict) ?? message;
-			return rendered;
+			var properties = boundProperties?.ToDictionary(p => p.Name, p => p.Value);
+			return template?.Render(properties) ?? message;
 		}
 
 		public static void LogToSerilog(ILogger logger, string owner, string message, string remedy, Exception e, object[] logParams,
