@@ -11,7 +11,7 @@ namespace Processes
         ObservableCollection<ITagType> TagTypes { get; set; }
         ObservableCollection<ITool> Tools { get; set; }
         void RemoveTag(ITagType tagType, ITag tag);
-        void RemoveTagType(ITagType category);
+        void RemoveTagType(ITagType tagType);
 
         /// <summary>
         /// Updates process in library based on reference id in object.

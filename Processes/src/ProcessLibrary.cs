@@ -24,9 +24,9 @@ namespace Processes
         public void RemoveTag(ITagType tagType, ITag tag)
         {
             if (tagType == null || tag == null) return;
-            foreach (var coreData in Processes)
+            foreach (var process in Processes)
             {
-                if (coreData.Tags.TryGetValue(tagType.Id, out var values) && values.Contains(tag.Id))
+                if (process.Tags.TryGetValue(tagType.Id, out var values) && values.Contains(tag.Id))
                 {
                     values.Remove(tag.Id);
                 }
@@ -34,14 +34,14 @@ namespace Processes
             tagType.Values.Remove(tag);
         }
 
-        public void RemoveTagType(ITagType category)
+        public void RemoveTagType(ITagType tagType)
         {
-            if (category == null) return;
-            foreach (var coreData in Processes)
+            if (tagType == null) return;
+            foreach (var process in Processes)
             {
-                coreData.Tags.Remove(category.Id);
+                process.Tags.Remove(tagType.Id);
             }
-            TagTypes.Remove(category);
+            TagTypes.Remove(tagType);
         }
 
         public void UpdateProcess(IProcess process)
@@ -62,16 +62,16 @@ namespace Processes
             );
 
             var knownTagTypes = this.TagTypes.ToDictionary(t => t.Id);
-            foreach (var coreData in Processes)
+            foreach (var process in Processes)
             {
-                foreach (var tag in coreData.Tags.ToArray())
+                foreach (var tag in process.Tags.ToArray())
                 {
                     if (!knownTagTypes.TryGetValue(tag.Key, out var knownType))
                     {
-                        var problem = $"Process \"{coreData.Name}\" ({coreData.Id}) uses an undefined Tag Type with id {tag.Key}";
+                        var problem = $"Process \"{process.Name}\" ({process.Id}) uses an undefined Tag Type with id {tag.Key}";
                         if (clean)
                         {
-                            coreData.Tags.Remove(tag.Key);
+                            process.Tags.Remove(tag.Key);
                             fixedProblems.Add(problem);
                         }
                         else
@@ -82,7 +82,7 @@ namespace Processes
                     {
                         if (!knownType.Values.Any(t => t.Id == tagId))
                         {
-                            var problem = $"Process \"{coreData.Name}\" ({coreData.Id}) uses an undefined Tag with id {tagId} for Tag Type {knownType.Name}";
+                            var problem = $"Process \"{process.Name}\" ({process.Id}) uses an undefined Tag with id {tagId} for Tag Type {knownType.Name}";
                             if (clean)
                             {
                                 tag.Value.Remove(tagId);
@@ -100,19 +100,19 @@ namespace Processes
                 var requiredTypes = new HashSet<string>(tool.RequiredProcessConfigs.Select(p => p.GetType().FullName));
                 var possibleTypes = new HashSet<string>(tool.OptionalProcessConfigs.Select(p => p.GetType().FullName));
                 possibleTypes.UnionWith(requiredTypes);
-                foreach (var coreData in Processes.Where(c => c.Tool == tool.ToolNumber))
+                foreach (var process in Processes.Where(c => c.Tool == tool.ToolNumber))
                 {
-                    var configTypes = new HashSet<string>(coreData.Configs.Select(p => p.GetType().FullName));
+                    var configTypes = new HashSet<string>(process.Configs.Select(p => p.GetType().FullName));
                     if (!requiredTypes.IsSubsetOf(configTypes))
                     {
-                        problems.Add($"Process \"{coreData.Name}\" ({coreData.Id}) is missing required configuration parts");
+                        problems.Add($"Process \"{process.Name}\" ({process.Id}) is missing required configuration parts");
                     }
                     if (!configTypes.IsSubsetOf(possibleTypes))
                     {
-                        var problem = $"Process \"{coreData.Name}\" ({coreData.Id}) contains configuration parts not permitted by its tool";
+                        var problem = $"Process \"{process.Name}\" ({process.Id}) contains configuration parts not permitted by its tool";
                         if (clean)
                         {
-                            coreData.Configs.RemoveWhere(c => !possibleTypes.Contains(c.GetType().FullName));
+                            process.Configs.RemoveWhere(c => !possibleTypes.Contains(c.GetType().FullName));
                             fixedProblems.Add(problem);
                         }
                         else
@@ -122,15 +122,15 @@ namespace Processes
             }
 
             HashSet<string> usedIds = new HashSet<string>();
-            foreach (var coreData in Processes)
+            foreach (var process in Processes)
             {
-                if (usedIds.Contains(coreData.Id))
+                if (usedIds.Contains(process.Id))
                 {
-                    var oldId = coreData.Id;
-                    coreData.GenerateNewId();
-                    fixedProblems.Add($"Found duplicate Id {oldId} replaced with {coreData.Id}");
+                    var oldId = process.Id;
+                    process.GenerateNewId();
+                    fixedProblems.Add($"Found duplicate Id {oldId} replaced with {process.Id}");
                 }
-                usedIds.Add(coreData.Id);
+                usedIds.Add(process.Id);
             }
 
             return (!problems.Any(), problems, fixedProblems);

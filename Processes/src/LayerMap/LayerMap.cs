@@ -38,11 +38,11 @@ namespace Processes.LayerMap
         public void MoveDown(LayerPair pair)
         {
             var current = Map.IndexOf(pair);
-            var new_pos = current + 1;
+            var newPosition = current + 1;
 
-            if (new_pos < Map.Count)
+            if (newPosition < Map.Count)
             {
-                Map.Move(current, new_pos);
+                Map.Move(current, newPosition);
             }
         }
 
@@ -53,11 +53,11 @@ namespace Processes.LayerMap
         public void MoveUp(LayerPair pair)
         {
             var current = Map.IndexOf(pair);
-            var new_pos = current - 1;
+            var newPosition = current - 1;
 
-            if (new_pos >= 0)
+            if (newPosition >= 0)
             {
-                Map.Move(current, new_pos);
+                Map.Move(current, newPosition);
             }
         }
 

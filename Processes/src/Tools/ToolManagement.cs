@@ -12,7 +12,7 @@ namespace Processes.Tools
     {
         private static bool IsEditing = false;//clean up any reentrancy during editing.
         /// <summary>
-        /// This method is used to find the matching ITool from the Library that this core data is using.
+        /// This method is used to find the matching ITool from the Library that this process is using.
         /// </summary>
         /// <param name="process"></param>
         /// <param name="tools"></param>
@@ -44,7 +44,7 @@ namespace Processes.Tools
                     Log.Logger.RWarning(nameof(ToolManagement), "Removed a {ProcessConfig} config from process {ProcessName} as it is not permitted by your Tool Set up.", "Please check your process settings or reapply the Process from your library.", config.GetType().Name, process.Name);
                     process.Configs.Remove(config);
                 }
-                process.Configs.SortInPlaceOn(c => { var t = c.GetType(); var len = t.Name; var imgDesc = AttributeReflection.GetClassAttribute<ImageDescriberAttribute>(c); if (imgDesc != null) { len = imgDesc.Name; } return (tool.RequiredProcessConfigs.Any(a => a.GetType() == t) ? "A" : "B") + len; });
+                process.Configs.SortInPlaceOn(c => { var type = c.GetType(); var name = type.Name; var imgDesc = AttributeReflection.GetClassAttribute<ImageDescriberAttribute>(c); if (imgDesc != null) { name = imgDesc.Name; } return (tool.RequiredProcessConfigs.Any(a => a.GetType() == type) ? "A" : "B") + name; });
                 return true;
             } finally
             {
@@ -52,7 +52,7 @@ namespace Processes.Tools
             }
         }
         /// <summary>
-        /// A method to determine if a config is required by a core processes tool.
+        /// A method to determine if a config is required by a process's tool.
         /// </summary>
         /// <param name="config"></param>
         /// <param name="process"></param>
@@ -60,12 +60,12 @@ namespace Processes.Tools
         /// <returns></returns>
         public static bool IsRequiredConfig(IProcessConfig config, IProcess process, IProcessLibrary processLibrary)
         {
-            if(FindTool(process, processLibrary, out ITool tool)) return true;
+            if(ToolIsMissing(process, processLibrary, out ITool tool)) return true;
             var configType = config.GetType();
             return tool.RequiredProcessConfigs.Any(c => c.GetType() == configType);
         }
 
-        private static bool FindTool(IProcess process, IProcessLibrary processLibrary, out ITool tool)
+        private static bool ToolIsMissing(IProcess process, IProcessLibrary processLibrary, out ITool tool)
         {
             tool = processLibrary.Tools.FirstOrDefault(t => t.ToolNumber == process.Tool);
             if (tool == null)
