@@ -21,7 +21,7 @@ namespace ZebraUtilities.DISerialization
                 {
                     if (other != t)
                     {
-                        Log.Logger.RError(nameof(ZebraSerialization), "Type name collision {typeCollisionName} {type1} {type2}", "Please Report to developers.", name, t, other);
+                        Log.Logger.RError(nameof(ZebraSerialization), "Type name collision {typeCollisionName} {type1} {type2}", Remedies.DevReport, name, t, other);
                     }
                 }
                 else
@@ -43,7 +43,7 @@ namespace ZebraUtilities.DISerialization
             {
                 return type;
             }
-            Log.Logger.RError(nameof(TypeNameSerializationBinder), "Unable to find Rhino extension called {typeName}", "Please Report to developers.", typeName);
+            Log.Logger.RError(nameof(TypeNameSerializationBinder), "Unable to find Rhino extension called {typeName}", Remedies.DevReport, typeName);
             return null;
         }
     }

@@ -40,21 +40,21 @@ namespace ZebraUtilities.DISerialization
             assemblies = assemblies ?? new List<Assembly>();
             assemblies.Insert(0, Assembly.GetAssembly(typeof(ZebraDI)));
 
-            var b = new ContainerBuilder();
+            var builder = new ContainerBuilder();
 
-            b.RegisterLogger();
+            builder.RegisterLogger();
 
-            foreach (var a in assemblies)
+            foreach (var assembly in assemblies)
             {
-                b.RegisterAssemblyTypes(a)
+                builder.RegisterAssemblyTypes(assembly)
                     .AssignableTo<IZebraExtendable>()
                     .AsImplementedInterfaces();
-                b.RegisterAssemblyTypes(a)
+                builder.RegisterAssemblyTypes(assembly)
                     .AssignableTo<IFileSaveable>()
                     .AsImplementedInterfaces();
             }
 
-            return b.Build();
+            return builder.Build();
         }
     }
 }

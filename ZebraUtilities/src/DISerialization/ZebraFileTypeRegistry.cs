@@ -39,7 +39,7 @@ namespace ZebraUtilities.DISerialization
                 }
             }
             
-            Log.Logger.RError(nameof(ZebraFileTypeRegistry), "Type {type} is not a known Zebra File type","Please Report to developers.",typeof(T).Name);
+            Log.Logger.RError(nameof(ZebraFileTypeRegistry), "Type {type} is not a known Zebra File type",Remedies.DevReport,typeof(T).Name);
 
             return default;
         }

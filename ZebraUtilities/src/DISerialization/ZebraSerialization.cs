@@ -37,7 +37,7 @@ namespace ZebraUtilities.DISerialization
             }
             catch (Exception ex)
             {
-                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType}", "Please send this file to the developers for investigation.", ex, (List<Rhino.Geometry.GeometryBase>) null,typeof(T));
+                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType}", Remedies.DevReportFile, ex, (List<Rhino.Geometry.GeometryBase>) null,typeof(T));
                 return default;
             }
         }
@@ -50,7 +50,7 @@ namespace ZebraUtilities.DISerialization
             }
             catch (Exception ex)
             {
-                Log.Logger.RError(typeof(T).Name, "Failed to clone {objectType} ", "Please send this file to the developers for investigation.", ex,null,typeof(T).FullName);
+                Log.Logger.RError(typeof(T).Name, "Failed to clone {objectType} ", Remedies.DevReportFile, ex,null,typeof(T).FullName);
                 return default;
             }
         }
@@ -59,16 +59,16 @@ namespace ZebraUtilities.DISerialization
         {
             try
             {
-                var r = JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings);
-                if (r == null) throw new ArgumentNullException();
-                r.FileName = fileName;
-                return r;
+                var obj = JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings);
+                if (obj == null) throw new ArgumentNullException();
+                obj.FileName = fileName;
+                return obj;
             }
             catch (Exception ex)
             {
                 if (!silent)
                 {
-                    Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", "Please send this file to the developers for investigation.", ex, null, typeof(T), fileName);
+                    Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", Remedies.DevReportFile, ex, null, typeof(T), fileName);
                 }
                 return default;
             }
@@ -76,16 +76,16 @@ namespace ZebraUtilities.DISerialization
 
         public T LoadDefault<T>(bool silent = true) where T : class, IFileSaveable
         {
-            var name = ZebraFileTypeRegistry.Instance.GetDefaultInstanceFilename<T>();
+            var fileName = ZebraFileTypeRegistry.Instance.GetDefaultInstanceFilename<T>();
             try
             {
-                return Load<T>(name, silent) ?? throw new ArgumentNullException();
+                return Load<T>(fileName, silent) ?? throw new ArgumentNullException();
             }
             catch (Exception ex)
             {
                 if (!silent)
                 {
-                    Log.Logger.RError(nameof(ZebraSerialization), "Failed to load default {ZebraFile} from {fileName}, creating new instead.", "Please send this file to the developers for investigation.", ex, null, ZebraFileTypeRegistry.Instance.GetNameOf<T>(default), name);
+                    Log.Logger.RError(nameof(ZebraSerialization), "Failed to load default {ZebraFile} from {fileName}, creating new instead.", Remedies.DevReportFile, ex, null, ZebraFileTypeRegistry.Instance.GetNameOf<T>(default), fileName);
                 }
                 return ZebraFileTypeRegistry.Instance.CreateAndSaveDefault<T>();
             }
@@ -95,11 +95,11 @@ namespace ZebraUtilities.DISerialization
         {
             try
             {
-                return JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings) ?? default;
+                return JsonConvert.DeserializeObject<T>(File.ReadAllText(fileName), Settings);
             }
             catch (Exception ex)
             {
-                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", "Please send this file to the developers for investigation.", ex, null, typeof(T).FullName, fileName);
+                Log.Logger.RError(typeof(T).Name, "Failed to load object of {objectType} from {objFileName}", Remedies.DevReportFile, ex, null, typeof(T).FullName, fileName);
                 return default;
             }
         }
@@ -108,14 +108,14 @@ namespace ZebraUtilities.DISerialization
         {
             try
             {
-                var a = JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, Settings);
+                var json = JsonConvert.SerializeObject(obj, Newtonsoft.Json.Formatting.Indented, Settings);
                 var directory = Path.GetDirectoryName(objFileName) ?? throw new InvalidOperationException("Bad Directory name");
                 if (directory.Length > 0) Directory.CreateDirectory(directory);
-                File.WriteAllText(objFileName, a);
+                File.WriteAllText(objFileName, json);
             }
             catch (Exception ex)
             {
-                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType} from {objFileName}", "Please Report to developers.", ex, null, obj?.GetType(), objFileName);
+                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType} from {objFileName}", Remedies.DevReport, ex, null, obj?.GetType(), objFileName);
             }
         }
 
@@ -127,7 +127,7 @@ namespace ZebraUtilities.DISerialization
             }
             catch (Exception ex)
             {
-                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType}", "Please Report to developers.", ex, null, obj?.GetType());
+                Log.Logger.RError(obj?.GetType().Name, "Failed to save object of {objectType}", Remedies.DevReport, ex, null, obj?.GetType());
                 return string.Empty;
             }
         }

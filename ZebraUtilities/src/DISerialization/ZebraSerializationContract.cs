@@ -11,11 +11,11 @@ namespace ZebraUtilities.DISerialization
         {
             var contract = base.CreateContract(objectType);
 
-            if (contract is JsonContainerContract c)
+            if (contract is JsonContainerContract containerContract)
             {
-                if (c.ItemTypeNameHandling == null)
+                if (containerContract.ItemTypeNameHandling == null)
                 {
-                    c.ItemTypeNameHandling = TypeNameHandling.Auto;
+                    containerContract.ItemTypeNameHandling = TypeNameHandling.Auto;
                 }
             }
             return contract;

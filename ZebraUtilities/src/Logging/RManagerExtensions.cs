@@ -77,23 +77,23 @@ namespace ZebraUtilities.Logging
         {
             // Positional Serilog arguments are the owner, then the caller's arguments, then the
             // remedy, matching the template order; two log arguments give [owner, a, b, remedy].
-            object[] p = new object[(logParams?.Length ?? 0) + 2];
-            p[0] = owner;
+            object[] serilogArgs = new object[(logParams?.Length ?? 0) + 2];
+            serilogArgs[0] = owner;
             if (logParams?.Length > 0)
             {
-                logParams.CopyTo(p, 1);
+                logParams.CopyTo(serilogArgs, 1);
             }
 
-            p[p.Length - 1] = remedy;
+            serilogArgs[serilogArgs.Length - 1] = remedy;
 
-            // The message is spliced into the template, so its placeholders take the middle of p;
+            // The message is spliced into the template, so its placeholders take the middle of serilogArgs;
             // the newline puts the remedy on its own line.
             string preformattedMessageTemplate = "[{Owner}]:" +
                                                  message +
                                                  "\n{Remedy}";
 
             // Log the message in its original form, with placeholders for logParams
-            logger.Write(level, e, preformattedMessageTemplate, p);
+            logger.Write(level, e, preformattedMessageTemplate, serilogArgs);
 
             // Render the value-filled template for the error manager, using
             // Serilog to hydrate the templated message.
@@ -111,15 +111,15 @@ namespace ZebraUtilities.Logging
             var renderedMessage = template?.Render(dictionary) ?? message;
 
             // Deep copy the geometry passed in
-            var geom = geometry?
+            var geometryCopies = geometry?
                 .Select(g => g?.Duplicate())
                 .Where(g => g != null)
                 .ToList();
 
             // Null items and null duplicates are dropped before this; a null geometry argument
-            // leaves geom null, which RError counts as no geometry.
+            // leaves geometryCopies null, which RError counts as no geometry.
             RErrorManager.Instance?.AddAndLinkGeometry(
-                new RError(owner: owner, level: rErrorLevel, message: renderedMessage, geometry: geom,
+                new RError(owner: owner, level: rErrorLevel, message: renderedMessage, geometry: geometryCopies,
                     remedy: remedy, e: e), layer);
         }
     }

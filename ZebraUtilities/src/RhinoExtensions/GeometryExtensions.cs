@@ -29,8 +29,7 @@ namespace ZebraUtilities.RhinoExtensions {
                 .AsParallel().ToArray();
             var allCorners = geometryBoxes.Select(b => b.Corner(true, true, true));
             var allMinCorners = geometryBoxes.Select(b => b.Corner(false, false, false));
-            var overallBox = new BoundingBox(allCorners.Concat(allMinCorners));
-            return overallBox;
+            return new BoundingBox(allCorners.Concat(allMinCorners));
         }
 
         public static BoundingBox GetBoundingBox(this IEnumerable<Curve> curves) =>
@@ -101,24 +100,24 @@ namespace ZebraUtilities.RhinoExtensions {
         // WORKAROUND! For situations like trimming a curve then using the sub-curve in a line join
         // the can of worms this works around could very big, so I've focussed it as much as possible
         public static Curve[] Explode(this Curve curve) {
-            var pc = new PolyCurve();
-            pc.Append(curve);
-            pc.RemoveNesting();
-            return pc.Explode();
+            var polyCurve = new PolyCurve();
+            polyCurve.Append(curve);
+            polyCurve.RemoveNesting();
+            return polyCurve.Explode();
         }
 
         private static IEnumerable<Curve> ExplodeAtDiscontinuities(this Curve curve) {
-            var start = curve.Domain.T1;
+            var end = curve.Domain.T1;
             var parameter = curve.Domain.T0;
-            while (curve.GetNextDiscontinuity(Continuity.Gsmooth_continuous, parameter, start, out var continuityParameter)) {
+            while (curve.GetNextDiscontinuity(Continuity.Gsmooth_continuous, parameter, end, out var continuityParameter)) {
                 var smallerCurve = curve.Trim(parameter, continuityParameter);
                 if (smallerCurve != null) {
                     yield return smallerCurve;
                 }
                 parameter = continuityParameter;
             }
-            if (Math.Abs(parameter - start) > 1e-6) {
-                var lastCurve = curve.Trim(parameter, start);
+            if (Math.Abs(parameter - end) > 1e-6) {
+                var lastCurve = curve.Trim(parameter, end);
                 if (lastCurve != null) {
                     yield return lastCurve;
                 }
@@ -141,11 +140,11 @@ namespace ZebraUtilities.RhinoExtensions {
                 return MakeCircleXY(start, centre, requiredDirection);
             }
 
-            var radiusV = centre - start;
-            var radiusDir = radiusV;
+            var radiusVector = centre - start;
+            var radiusDir = radiusVector;
             radiusDir.Unitize();
             if (!radiusDir.Rotate(requiredDirection == CurveOrientation.Clockwise ? (Math.PI / 2) : (-Math.PI / 2), Vector3d.ZAxis)) {
-                Log.Logger.RError("MakeArcXY", "Failed to rotate arc to the right start place", "Please simplify your geometry.", start, end, centre);
+                Log.Logger.RError("MakeArcXY", "Failed to rotate arc to the right start place", Remedies.SimplifyGeometry, start, end, centre);
                 return null;
             }
             var arc = new Arc(start, radiusDir, end);
@@ -153,11 +152,11 @@ namespace ZebraUtilities.RhinoExtensions {
                 // See if Vectors are parallel i.e. start/end points are on the same straight plane, then its probably a degenerate arc with a curve longer than 1/2 a wavelength
                 // so just make a straight line
                 if ((end - start).IsParallelTo(radiusDir, 1e-6) != 0) {
-                    var lc = new LineCurve(start.To2d(), end.To2d());
-                    Log.Logger.RWarning("MakeArcXY", "Your arc will be interpreted as a line as its radius is {radius:F3} Meters and straight line length was {length:F1}mm.", "Please simplify your geometry.", lc, radiusV.Length / 1000, (start - end).Length);
-                    return lc;
+                    var line = new LineCurve(start.To2d(), end.To2d());
+                    Log.Logger.RWarning("MakeArcXY", "Your arc will be interpreted as a line as its radius is {radius:F3} Meters and straight line length was {length:F1}mm.", Remedies.SimplifyGeometry, line, radiusVector.Length / 1000, (start - end).Length);
+                    return line;
                 }
-                Log.Logger.RError("MakeArcXY", "Failed to create an Arc", "Please simplify your geometry.", start, end, centre, arc);
+                Log.Logger.RError("MakeArcXY", "Failed to create an Arc", Remedies.SimplifyGeometry, start, end, centre, arc);
                 return null;
             }
 
@@ -188,7 +187,7 @@ namespace ZebraUtilities.RhinoExtensions {
             }
             var arcCurveOrientation = circleCurve.ClosedCurveOrientation(Plane.WorldXY);
             if (arcCurveOrientation == CurveOrientation.Undefined) {
-                Log.Logger.RError("MakeCircleXY", "unable to determine arc direction - check your geometry", "Please simplify your geometry.", start, centre);
+                Log.Logger.RError("MakeCircleXY", "unable to determine arc direction - check your geometry", Remedies.SimplifyGeometry, start, centre);
                 return null;
             }
             if (requiredDirection != arcCurveOrientation) {

@@ -97,7 +97,7 @@ namespace ZebraUtilities.RhinoExtensions {
             var layer = doc.Layers.FindName(layerName);
             if (layer == null) {
                 if (doc.Layers.Add(layerName, System.Drawing.Color.Black) == -1) {
-                    logger.RError("MoveObjectsToLayer", "Failed to create Text Layer", "Please Report to developers.");
+                    logger.RError("MoveObjectsToLayer", "Failed to create Text Layer", Remedies.DevReport);
                     return;
                 }
                 layer = doc.Layers.FindName(layerName);

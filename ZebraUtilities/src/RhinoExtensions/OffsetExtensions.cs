@@ -24,11 +24,11 @@ namespace ZebraUtilities.RhinoExtensions
         /// </summary>
         public static Curve[] OffsetbySweep(this Curve curve, double offset, double tolerance)
         {
-            var robotLine = MakePerpendicularLine(curve, offset);
-            if(robotLine == null) return Array.Empty<Curve>();
+            var profile = MakePerpendicularLine(curve, offset);
+            if(profile == null) return Array.Empty<Curve>();
             
             var curves = Curve.JoinCurves(
-                Brep.CreateFromSweep(curve, robotLine, true, 0.0001)
+                Brep.CreateFromSweep(curve, profile, true, 0.0001)
                     .SelectMany(b => b.Curves3D)
                     .Where(c => !c.StartOrFinishesOnCurve(curve, tolerance)),
                 tolerance);
@@ -38,15 +38,15 @@ namespace ZebraUtilities.RhinoExtensions
             // Combining regions splits the joined offset where it crosses itself. Only closed
             // boundaries lying inside the original curve are kept, so loops that fold outward are
             // discarded. No regions (null) leaves the result empty.
-            var testBrep1 = Curve.CreateBooleanRegions( curves, Plane.WorldXY, true, tolerance);
-            for(var i =0; i < (testBrep1?.RegionCount ?? 0); i++)
+            var regions = Curve.CreateBooleanRegions( curves, Plane.WorldXY, true, tolerance);
+            for(var i =0; i < (regions?.RegionCount ?? 0); i++)
             {
-                foreach(var reg in Curve.JoinCurves(testBrep1.RegionCurves(i)))
+                foreach(var region in Curve.JoinCurves(regions.RegionCurves(i)))
                 {
-                    if (!reg.IsClosed) continue;
+                    if (!region.IsClosed) continue;
                     
-                    var inside = Curve.PlanarClosedCurveRelationship(reg, curve, Plane.WorldXY, tolerance) == RegionContainment.AInsideB;
-                    if (inside) result.Add(reg);
+                    var inside = Curve.PlanarClosedCurveRelationship(region, curve, Plane.WorldXY, tolerance) == RegionContainment.AInsideB;
+                    if (inside) result.Add(region);
                 }
             }
             
@@ -58,8 +58,8 @@ namespace ZebraUtilities.RhinoExtensions
             // The sign only matters in the OffsetXY fallback, because MakePerpendicularLine takes
             // the absolute value.
             offset = -Math.Abs(offset);
-            var arr = curve.OffsetbySweep(offset, tolerance);
-            if(arr.Length > 0) return arr;
+            var offsets = curve.OffsetbySweep(offset, tolerance);
+            if(offsets.Length > 0) return offsets;
             return curve.OffsetXY(offset, tolerance, cornerStyle);
         }
 
@@ -79,9 +79,9 @@ namespace ZebraUtilities.RhinoExtensions
                 RhinoDoc.ActiveDoc.AddDuplicateToLayer(curve, ManagedLayers.Warnings);
             }
 
-            var retVal = curve.Offset(Plane.WorldXY, offset, tolerance, cornerStyle);
+            var offsets = curve.Offset(Plane.WorldXY, offset, tolerance, cornerStyle);
         
-            if (retVal != null && retVal.Length > 0) return retVal;
+            if (offsets != null && offsets.Length > 0) return offsets;
             Log.Logger.RWarning("OffsetExtensions", "Failed to offset curve",
                 "Please simplify your geometry. Try to avoid curves with narrow necks or which loop back upon themselves. Try breaking up complex shapes with the split command.",
                 curve);
@@ -118,8 +118,8 @@ namespace ZebraUtilities.RhinoExtensions
                 if (tangent.Rotate(angle, Vector3d.ZAxis))
                 {
                     var p = pt + tangent * offset;
-                    var onCurve = curve.Contains(p, Plane.WorldXY, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) == containment;
-                    if (onCurve && curve.ClosestPoint(p, out var t))
+                    var onRequiredSide = curve.Contains(p, Plane.WorldXY, RhinoDoc.ActiveDoc.ModelAbsoluteTolerance) == containment;
+                    if (onRequiredSide && curve.ClosestPoint(p, out var t))
                     {
                         // Accepts the line only if its endpoint is at least the offset away from
                         // every part of the curve, within tolerance. With offset 2 and tolerance

@@ -21,13 +21,13 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
         public static int FindNearest(this RTree tree, Point2d target, double width, Func<int, Point2d> idToPosition)
         {
             if (width == 0) width = 1;
-            for (var outerLoop = 0; tree.Count > 0 && outerLoop < 50; outerLoop++)
+            for (var doubling = 0; tree.Count > 0 && doubling < 50; doubling++)
             {
                 var target3d = new Point3d(target.X, target.Y, 0);
-                var dia3d = new Sphere(target3d, width);
+                var sphere = new Sphere(target3d, width);
 
                 var searchData = new SearchData(target, idToPosition);
-                if (tree.Search(dia3d, FindNearest_SearchCallback, searchData))
+                if (tree.Search(sphere, FindNearest_SearchCallback, searchData))
                     if (searchData.Hits.Any())
                         return searchData.Hits.Last();
 
@@ -66,9 +66,9 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
         private static void FindBoundBox_SearchCallback(object sender, RTreeEventArgs e)
         {
             if (!(e.Tag is SearchDataBB data)) return;
-            var bb = data._idToBb(e.Id);
+            var box = data.IdToBB(e.Id);
 
-            if (e.SearchBoundingBox.Contains(bb))
+            if (e.SearchBoundingBox.Contains(box))
             {
                 data.Contains.Add(e.Id);
             }
@@ -90,11 +90,11 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
             while (tree.Count > 0)
             {
                 var target3d = new Point3d(target.X, target.Y, 0);
-                var dia3d = new Sphere(target3d, worldWidth);
+                var sphere = new Sphere(target3d, worldWidth);
 
-                var searchData = new SearchData_NearestN(target, idToPosition, n) {Distance = worldWidth};
+                var searchData = new SearchDataNearestN(target, idToPosition, n) {Distance = worldWidth};
 
-                if (tree.Search(dia3d, FindNearestN_SearchCallback, searchData))
+                if (tree.Search(sphere, FindNearestN_SearchCallback, searchData))
                 {
                     if (searchData.Hits.Any())
                     {
@@ -112,7 +112,7 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
 
         private static void FindNearestN_SearchCallback(object sender, RTreeEventArgs e)
         {
-            if (!(e.Tag is SearchData_NearestN data)) return;
+            if (!(e.Tag is SearchDataNearestN data)) return;
             var position = data.IdToPosition(e.Id);
             var dist = data.Target.DistanceTo(position);
             // Distances is kept in descending order, so index 0 is the farthest retained hit, the
@@ -172,26 +172,26 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
 
         private class SearchDataBB
         {
-            internal readonly Func<int, BoundingBox> _idToBb;
+            internal readonly Func<int, BoundingBox> IdToBB;
             internal readonly List<int> Contains = new List<int>();
 
             internal readonly List<int> Overlaps = new List<int>();
 
             public SearchDataBB(Func<int, BoundingBox> idToBb)
             {
-                _idToBb = idToBb;
+                IdToBB = idToBb;
             }
         }
 
         /// <summary>
         /// Adds Distances, parallel to Hits, and FindN, the number of ids to keep.
         /// </summary>
-        private class SearchData_NearestN : SearchData
+        private class SearchDataNearestN : SearchData
         {
             public List<double> Distances { get; set; } = new List<double>();
             public int FindN;
 
-            public SearchData_NearestN(Point2d target, Func<int, Point2d> idToPosition, int findN) : base(target, idToPosition)
+            public SearchDataNearestN(Point2d target, Func<int, Point2d> idToPosition, int findN) : base(target, idToPosition)
             {
                 FindN = findN;
             }

@@ -33,32 +33,32 @@ namespace ZebraUtilities.RhinoExtensions.Rtree
 
         protected override Result RunCommand(RhinoDoc doc, RunMode mode)
         {
-            var go = new GetObject();
-            go.GeometryFilter = ObjectType.Curve;
+            var getCurves = new GetObject();
+            getCurves.GeometryFilter = ObjectType.Curve;
             // A minimum of 1 and a maximum of 0 allow any number of curves.
-            if (go.GetMultiple(1, 0) != GetResult.Object) return go.CommandResult();
+            if (getCurves.GetMultiple(1, 0) != GetResult.Object) return getCurves.CommandResult();
 
-            var curves = go.Objects().Select(o => o.Curve()).ToArray();
-            var bbs = curves.Select(curve => curve.GetBoundingBox(true)).ToArray();
+            var curves = getCurves.Objects().Select(o => o.Curve()).ToArray();
+            var boxes = curves.Select(curve => curve.GetBoundingBox(true)).ToArray();
 
             var tree = new RTree();
 
-            // Using the array index as the tree id lets search results index both bbs and curves
+            // Using the array index as the tree id lets search results index both boxes and curves
             // directly.
-            for (var i = 0; i < bbs.Length; i++)
+            for (var i = 0; i < boxes.Length; i++)
             {
-                tree.Insert(bbs[i], i);
+                tree.Insert(boxes[i], i);
             }
 
-            var go2 = new GetObject();
-            go2.GeometryFilter = ObjectType.Curve;
+            var getTarget = new GetObject();
+            getTarget.GeometryFilter = ObjectType.Curve;
             // A maximum of 1 takes exactly one target curve.
-            if (go2.GetMultiple(1, 1) != GetResult.Object) return go2.CommandResult();
-            var c = go2.Objects().Select(o => o.Curve()).FirstOrDefault();
-            if (c == null) return Result.Failure;
-            var targbb = c.GetBoundingBox(true);
+            if (getTarget.GetMultiple(1, 1) != GetResult.Object) return getTarget.CommandResult();
+            var target = getTarget.Objects().Select(o => o.Curve()).FirstOrDefault();
+            if (target == null) return Result.Failure;
+            var targetBox = target.GetBoundingBox(true);
 
-            var (contains, overlaps) = tree.FindBoundBox(targbb, i => bbs[i]);
+            var (contains, overlaps) = tree.FindBoundBox(targetBox, i => boxes[i]);
             foreach (var id in contains)
             {
                 doc.AddDuplicateToLayer(curves[id], ManagedLayers.Lines);
