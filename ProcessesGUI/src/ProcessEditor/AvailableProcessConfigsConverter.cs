@@ -15,9 +15,8 @@ namespace ProcessesGUI.ProcessEditor
             if (values.Length >= 3)
             {
                 var selectedConfigs = values[0] as IEnumerable<IProcessConfig>;
-                if ((values[1] is CommonToolIds))
+                if (values[1] is CommonToolIds selectedToolId)
                 {
-                    var selectedToolId = (CommonToolIds) values[1];
                     if (selectedConfigs != null)
                     {
                         var availableTools = values[2] as IEnumerable<ITool>;

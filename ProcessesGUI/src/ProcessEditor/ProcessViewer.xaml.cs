@@ -43,8 +43,8 @@ public partial class ProcessViewer
         {
             if (obj is IProcessConfig processConfig)
             {
-                var show = new ProcessConfigHelpPopup(this, processConfig);
-                show.ShowWindow = true;
+                var popup = new ProcessConfigHelpPopup(this, processConfig);
+                popup.ShowWindow = true;
             }
         });
 
@@ -52,8 +52,7 @@ public partial class ProcessViewer
     {
         if (e.PropertyName == "Tool")
         {
-            var args = e;
-            var toolCb = new DataFormComboBoxField
+            var toolField = new DataFormComboBoxField
             {
                 ItemsSource = ProcessLibrary.Tools, SelectedValuePath = "ToolNumber",
                 DisplayMemberPath = "Name",
@@ -61,7 +60,7 @@ public partial class ProcessViewer
                     { Mode = BindingMode.TwoWay },
                 Label = "Tool"
             };
-            args.DataField = toolCb;
+            e.DataField = toolField;
         }
 
         e.DataField.IsReadOnly = !IsEditable;
@@ -81,12 +80,12 @@ public partial class ProcessViewer
 
     private static void ProcessesChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
     {
-        if (sender is ProcessViewer pv)
+        if (sender is ProcessViewer viewer)
         {
-            var list = pv.Process?.Configs;
+            var list = viewer.Process?.Configs;
             if (list?.Count > 0)
             {
-                pv.ProcessConfigListBox.SelectedIndex = 0;
+                viewer.ProcessConfigListBox.SelectedIndex = 0;
             }
         }
     }
@@ -182,8 +181,6 @@ public class ShowErrorIfToolRequirementsNotMetConverter : IMultiValueConverter
         }
 
         var toolList = tools.ToList();
-        var tool = toolList.FirstOrDefault(t => t.ToolNumber == process.Tool);
-        _ = tool?.OptionalProcessConfigs;
         return ToolManagement.EnforceToolConfigurationRequirements(process, toolList)
             ? Visibility.Hidden
             : Visibility.Visible;

@@ -35,10 +35,10 @@ namespace ProcessesGUI.ProcessSearch
                     var grid = o as RadGridView;
                     if (grid != null && !grid.IsReadOnly)
                     {
-                        var p = grid.SelectedItem as IProcess;
-                        if (p != null)
+                        var process = grid.SelectedItem as IProcess;
+                        if (process != null)
                         {
-                            ProcessLibrary?.Processes?.Remove(p);
+                            ProcessLibrary?.Processes?.Remove(process);
                         }
                     }
 
@@ -163,20 +163,20 @@ namespace ProcessesGUI.ProcessSearch
 
         private static void OnLibraryChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            var editor = sender as ProcessSearchPanel;
-            if (editor != null)
+            var panel = sender as ProcessSearchPanel;
+            if (panel != null)
             {
-                editor.UpdateSearchCriteria();
-                editor.AssignDataBindings(editor.ProcessSearchGrid);
+                panel.UpdateSearchCriteria();
+                panel.AssignDataBindings(panel.ProcessSearchGrid);
                 if (e.OldValue is ProcessLibrary oldLibrary)
                 {
-                    oldLibrary.Processes.CollectionChanged -= editor.ProcessesChanged;
-                    oldLibrary.TagTypes.CollectionChanged -= editor.TagTypesChanged;
+                    oldLibrary.Processes.CollectionChanged -= panel.ProcessesChanged;
+                    oldLibrary.TagTypes.CollectionChanged -= panel.TagTypesChanged;
                 }
-                if (editor.ProcessLibrary != null)
+                if (panel.ProcessLibrary != null)
                 {
-                    editor.ProcessLibrary.Processes.CollectionChanged += editor.ProcessesChanged;
-                    editor.ProcessLibrary.TagTypes.CollectionChanged += editor.TagTypesChanged;
+                    panel.ProcessLibrary.Processes.CollectionChanged += panel.ProcessesChanged;
+                    panel.ProcessLibrary.TagTypes.CollectionChanged += panel.TagTypesChanged;
                 }
             }
         }
@@ -210,10 +210,10 @@ namespace ProcessesGUI.ProcessSearch
 
         private static void OnSelectedProcessChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            var editor = sender as ProcessSearchPanel;
-            if (editor != null)
+            var panel = sender as ProcessSearchPanel;
+            if (panel != null)
             {
-                editor.OnPropertyChanged(nameof(editor.SelectedProcess));
+                panel.OnPropertyChanged(nameof(panel.SelectedProcess));
             }
         }
 
@@ -235,14 +235,14 @@ namespace ProcessesGUI.ProcessSearch
             var combobox = sender as RadComboBox;
             if (combobox != null)
             {
-                var value = combobox.Tag.ToString();
-                if (string.IsNullOrWhiteSpace(value))
+                var tagTypeId = combobox.Tag.ToString();
+                if (string.IsNullOrWhiteSpace(tagTypeId))
                 {
                     return;
                 }
 
-                var stringSelectedItems = combobox.SelectedItems.OfType<ITag>().ToList();
-                SearchDictionary[value] = stringSelectedItems;
+                var selectedTags = combobox.SelectedItems.OfType<ITag>().ToList();
+                SearchDictionary[tagTypeId] = selectedTags;
                 UpdateSearchCriteria();
             }
         }
@@ -302,9 +302,9 @@ namespace ProcessesGUI.ProcessSearch
                     SearchDictionary.Clear();
 
                    _clearingFilters = true;
-                    foreach (var cb in SearchTagTypeLabels.ChildrenOfType<RadComboBox>())
+                    foreach (var combobox in SearchTagTypeLabels.ChildrenOfType<RadComboBox>())
                     {
-                        cb.SelectedItems.Clear();
+                        combobox.SelectedItems.Clear();
                     }
                     SearchToolBox.SelectedItems.Clear();
                     _clearingFilters = false;
@@ -366,9 +366,9 @@ namespace ProcessesGUI.ProcessSearch
             var process = value as IProcess;
             if (process != null)
             {
-                if (process.Tags.TryGetValue(_tagType.Id, out var rv))
+                if (process.Tags.TryGetValue(_tagType.Id, out var tags))
                 {
-                    return rv;
+                    return tags;
                 }
                 var newTags = new ObservableCollection<string>();
                 process.Tags.Add(_tagType.Id, newTags);

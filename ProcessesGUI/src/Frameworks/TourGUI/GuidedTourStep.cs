@@ -25,11 +25,11 @@ public class GuidedTourStep
     public bool   IsNextStepEnabled     { get; set; }
     public bool   IsPreviousStepEnabled { get; set; }
     public bool   IsTourAgainEnabled    { get; set; }
-    public FrameworkElement placementTarget  { get; set; }
+    public FrameworkElement PlacementTarget  { get; set; }
     /// <summary>
     /// TourController gives any placement other than Left or Top the right-placement style.
     /// </summary>
-    public PlacementMode    placementMode    { get; set; } = PlacementMode.Right;
+    public PlacementMode    PlacementMode    { get; set; } = PlacementMode.Right;
     public int              SequenceIndex    { get; set; }
     public string           Title            { get; set; }
     public int              VerticalOffset   { get; set; }

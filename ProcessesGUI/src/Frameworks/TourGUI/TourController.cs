@@ -102,7 +102,7 @@ public class TourController
         // the window unloading.
         CalloutPopupSettings settings = new()
                                         {
-                                            Placement             = step.placementMode,
+                                            Placement             = step.PlacementMode,
                                             HorizontalOffset      = step.HorizontalOffset,
                                             VerticalOffset        = step.VerticalOffset,
                                             AutoClose             = false,
@@ -113,7 +113,7 @@ public class TourController
 
         // The style has to match the placement so the callout's drawn shape fits the side it opens
         // on. Any mode other than Left or Top, Bottom included, falls to the right style.
-        switch (step.placementMode)
+        switch (step.PlacementMode)
         {
             case PlacementMode.Left :
             {
@@ -136,6 +136,6 @@ public class TourController
 
         // Applies the new style's layout before Show positions the callout against the target.
         _callout.UpdateLayout();
-        CalloutPopupService.Show(_callout, step.placementTarget, settings);
+        CalloutPopupService.Show(_callout, step.PlacementTarget, settings);
     }
 }

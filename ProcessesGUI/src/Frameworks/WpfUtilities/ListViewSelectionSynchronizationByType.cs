@@ -15,7 +15,6 @@ using System.Collections.Specialized;
 using System.Linq;
 using System.Windows;
 using Telerik.Windows.Controls;
-using ControlsListViewEx = Telerik.Windows.Controls.RadListBox;
 
 
 namespace ProcessesGUI.Frameworks.WpfUtilities;
@@ -35,11 +34,11 @@ public static class ListViewSelectionSynchronizationByType
     /// bound to it, so one collection can drive several lists. Lookups scan the entries in order
     /// and compare by reference.
     /// </summary>
-    private static readonly List<Tuple<WeakReference, List<WeakReference>>> collectionToGridViews
+    private static readonly List<Tuple<WeakReference, List<WeakReference>>> collectionToListBoxes
         = new List<Tuple<WeakReference, List<WeakReference>>>();
 
     /// <summary>
-    /// True while selection is being pushed into the lists, so GridView_SelectionChanged ignores
+    /// True while selection is being pushed into the lists, so ListBox_SelectionChanged ignores
     /// the events that push raises and does not write the same items back into the collection.
     /// </summary>
     private static bool isSyncingSelection;
@@ -54,33 +53,33 @@ public static class ListViewSelectionSynchronizationByType
     private static void OnSelectedItemsChanged(DependencyObject target, DependencyPropertyChangedEventArgs args)
     {
         // The target must be a RadListBox, or this cast throws.
-        ControlsListViewEx gridView = (ControlsListViewEx)target;
+        RadListBox listBox = (RadListBox)target;
 
         // The old collection is unhooked before the new one is hooked, so a list never listens to
         // two collections at once.
         if (args.OldValue is INotifyCollectionChanged collection)
         {
-            gridView.SelectionChanged -= GridView_SelectionChanged;
+            listBox.SelectionChanged -= ListBox_SelectionChanged;
 
             collection.CollectionChanged -= SelectedItems_CollectionChanged;
 
-            RemoveAssociation(collection, gridView);
+            RemoveAssociation(collection, listBox);
 
             // With no new collection, the old items are deselected by type here; the list's
             // SelectionChanged is already unhooked, so nothing is written back.
             if (args.NewValue == null)
             {
-                SyncSelection(gridView, (IEnumerable)collection, null);
+                SyncSelection(listBox, (IEnumerable)collection, null);
             }
         }
 
         if (args.NewValue is INotifyCollectionChanged newCollection)
         {
-            gridView.SelectionChanged += GridView_SelectionChanged;
+            listBox.SelectionChanged += ListBox_SelectionChanged;
 
             newCollection.CollectionChanged += SelectedItems_CollectionChanged;
 
-            AddAssociation(newCollection, gridView);
+            AddAssociation(newCollection, listBox);
 
             // Deselects by type whatever the old value held, then selects the new collection's
             // items. For example, if the old collection held an A and the new one holds a B, the
@@ -92,8 +91,8 @@ public static class ListViewSelectionSynchronizationByType
         }
     }
 
-    private static void AddAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView) =>
-        GetOrCreateGridViews(collection).Add(new WeakReference(gridView));
+    private static void AddAssociation(INotifyCollectionChanged collection, RadListBox listBox) =>
+        GetOrCreateListBoxes(collection).Add(new WeakReference(listBox));
 
     /// <summary>
     /// Walks the registry backwards so that RemoveAt does not shift unvisited entries. It drops
@@ -101,13 +100,13 @@ public static class ListViewSelectionSynchronizationByType
     /// </summary>
     private static void CleanUp()
     {
-        for (int index = collectionToGridViews.Count - 1; index >= 0; index--)
+        for (int index = collectionToListBoxes.Count - 1; index >= 0; index--)
         {
-            bool targetIsAlive = collectionToGridViews[index].Item1.IsAlive;
+            bool targetIsAlive = collectionToListBoxes[index].Item1.IsAlive;
 
-            if (collectionToGridViews[index].Item2.Count == 0 || !targetIsAlive)
+            if (collectionToListBoxes[index].Item2.Count == 0 || !targetIsAlive)
             {
-                collectionToGridViews.RemoveAt(index);
+                collectionToListBoxes.RemoveAt(index);
             }
         }
     }
@@ -116,34 +115,34 @@ public static class ListViewSelectionSynchronizationByType
     /// Returns the list set for this exact collection instance. If there is none, it adds an empty
     /// entry, which CleanUp later removes.
     /// </summary>
-    private static List<WeakReference> GetOrCreateGridViews(INotifyCollectionChanged collection)
+    private static List<WeakReference> GetOrCreateListBoxes(INotifyCollectionChanged collection)
     {
-        for (int index = 0; index < collectionToGridViews.Count; index++)
+        for (int index = 0; index < collectionToListBoxes.Count; index++)
         {
-            if (ReferenceEquals(collectionToGridViews[index].Item1.Target, collection))
+            if (ReferenceEquals(collectionToListBoxes[index].Item1.Target, collection))
             {
-                return collectionToGridViews[index].Item2;
+                return collectionToListBoxes[index].Item2;
             }
         }
 
-        collectionToGridViews.Add(
+        collectionToListBoxes.Add(
                                   new Tuple<WeakReference, List<WeakReference>>(
                                        new WeakReference(collection),
                                        new List<WeakReference>()));
 
-        return collectionToGridViews[collectionToGridViews.Count - 1].Item2;
+        return collectionToListBoxes[collectionToListBoxes.Count - 1].Item2;
     }
 
     /// <summary>
     /// The bound collection must also implement IList, because the list's removals and additions
     /// are applied to it directly, removals first.
     /// </summary>
-    private static void GridView_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
+    private static void ListBox_SelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs args)
     {
         if (isSyncingSelection)
             return;
 
-        var selectedItems = (IList)GetSelectedItems((ControlsListViewEx)sender);
+        var selectedItems = (IList)GetSelectedItems((RadListBox)sender);
 
         foreach (object item in args.RemovedItems)
             selectedItems.Remove(selectedItems.Cast<object>().FirstOrDefault(s => s.GetType() == item.GetType()));
@@ -163,9 +162,9 @@ public static class ListViewSelectionSynchronizationByType
     {
         isSyncingSelection = true;
 
-        foreach (ControlsListViewEx gridView in GetOrCreateGridViews(collection).Select(g => g.Target).OfType<ControlsListViewEx>())
+        foreach (RadListBox listBox in GetOrCreateListBoxes(collection).Select(g => g.Target).OfType<RadListBox>())
         {
-            SyncSelection(gridView, oldItems, newItems);
+            SyncSelection(listBox, oldItems, newItems);
         }
 
         isSyncingSelection = false;
@@ -175,27 +174,27 @@ public static class ListViewSelectionSynchronizationByType
     /// Deselection runs before selection, so a type present in both the old and the new items ends
     /// up selected.
     /// </summary>
-    internal static void SyncSelection(ControlsListViewEx gridView, IEnumerable oldItems, IEnumerable newItems)
+    internal static void SyncSelection(RadListBox listBox, IEnumerable oldItems, IEnumerable newItems)
     {
         if (oldItems != null)
         {
-            SetItemsSelection(gridView, oldItems, false);
+            SetItemsSelection(listBox, oldItems, false);
         }
 
         if (newItems != null)
         {
-            SetItemsSelection(gridView, newItems, true);
+            SetItemsSelection(listBox, newItems, true);
         }
     }
 
-    private static void RemoveAssociation(INotifyCollectionChanged collection, ControlsListViewEx gridView)
+    private static void RemoveAssociation(INotifyCollectionChanged collection, RadListBox listBox)
     {
-        List<WeakReference> gridViews = GetOrCreateGridViews(collection);
+        List<WeakReference> listBoxes = GetOrCreateListBoxes(collection);
 
-        gridViews.RemoveAll(g => !g.IsAlive || ReferenceEquals(g.Target, gridView));
+        listBoxes.RemoveAll(g => !g.IsAlive || ReferenceEquals(g.Target, listBox));
 
         // CleanUp runs only when this collection's last list has been detached or released.
-        if (gridViews.Count == 0)
+        if (listBoxes.Count == 0)
         {
             CleanUp();
         }
@@ -217,23 +216,23 @@ public static class ListViewSelectionSynchronizationByType
     /// and the entry toggled is the first item in Items with that type. For example, with Items
     /// [Foo#1, Foo#2, Bar] and nothing selected, selecting Foo#2 selects Foo#1.
     /// </summary>
-    private static void SetItemsSelection(ControlsListViewEx gridView, IEnumerable items, bool shouldSelect)
+    private static void SetItemsSelection(RadListBox listBox, IEnumerable items, bool shouldSelect)
     {
         foreach (object item in items)
         {
-            bool currentlySelected = gridView.SelectedItems.Cast<object>().Any(
+            bool currentlySelected = listBox.SelectedItems.Cast<object>().Any(
                      selectedItem => selectedItem.GetType() == item.GetType());
 
-            object itemToSelect = gridView.Items.Cast<object>().FirstOrDefault(
+            object itemToSelect = listBox.Items.Cast<object>().FirstOrDefault(
                      i => i.GetType() == item.GetType());
 
             if (shouldSelect && !currentlySelected)
             {
-                gridView.SelectedItems.Add(itemToSelect);
+                listBox.SelectedItems.Add(itemToSelect);
             }
             else if (currentlySelected && !shouldSelect)
             {
-                gridView.SelectedItems.Remove(itemToSelect);
+                listBox.SelectedItems.Remove(itemToSelect);
             }
         }
     }

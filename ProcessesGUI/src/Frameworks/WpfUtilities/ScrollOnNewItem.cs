@@ -47,7 +47,7 @@ public class ScrollOnNewItem : Behavior<ItemsControl>
             return;
         }
 
-        DependencyObject border;
+        DependencyObject grandchild;
 
         try
         {
@@ -55,14 +55,14 @@ public class ScrollOnNewItem : Behavior<ItemsControl>
             // The ScrollViewer is taken to be the first child of the control's first visual child.
             // If the template has not produced those children, GetChild throws and the method
             // returns, although the subscription above is already in place.
-            border = VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(AssociatedObject, 0), 0);
+            grandchild = VisualTreeHelper.GetChild(VisualTreeHelper.GetChild(AssociatedObject, 0), 0);
         }
         catch (System.ArgumentOutOfRangeException)
         {
             return;
         }
 
-        scrollViewer = (ScrollViewer)border;
+        scrollViewer = (ScrollViewer)grandchild;
     }
 
     private void OnUnLoaded(object sender, RoutedEventArgs e)

@@ -17,10 +17,8 @@ namespace ProcessesGUI.LayerMapping.Panel
             if (layerMap == null)
                 return Visibility.Visible;
 
-            if (!(values[1] is bool))
+            if (!(values[1] is bool numberingAutomatically))
                 return Visibility.Visible;
-
-            var numberingAutomatically = (bool) values[1];
 
             if (numberingAutomatically && layerMap.RequiresReOrdering())
             {

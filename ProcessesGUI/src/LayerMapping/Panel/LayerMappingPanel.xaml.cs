@@ -109,15 +109,15 @@ namespace ProcessesGUI.LayerMapping.Panel
 
         private static void OnLibraryChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            var window = sender as LayerMappingPanel;
-            if (window != null)
+            var panel = sender as LayerMappingPanel;
+            if (panel != null)
             {
                 var library = e.NewValue as ProcessLibrary;
 
                 if (library != null)
                 {
-                    window.ProcessLibrary = library;
-                    window.OnPropertyChanged(nameof(window.ProcessLibrary));
+                    panel.ProcessLibrary = library;
+                    panel.OnPropertyChanged(nameof(panel.ProcessLibrary));
                 }
             }
         }
@@ -240,7 +240,7 @@ namespace ProcessesGUI.LayerMapping.Panel
 
         private void LayerMappingOnLostFocus(object s, RoutedEventArgs e) => HasFocus = false;
 
-        public bool _hasFocus;
+        private bool _hasFocus;
 
         private static void SelectedLayerPairChangedCallback(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {

@@ -44,28 +44,28 @@ namespace ProcessesGUI.LayerMapping.SearchAndMap
                     SequenceIndex = 0,
                     Title = "Welcome",
                     Description = "The Configure tab allows you to assign Processes to the layers of your design.",
-                    placementTarget = FindProcesses
+                    PlacementTarget = FindProcesses
                 },
                 new GuidedTourStep
                 {
                     SequenceIndex = 1,
                     Title = "Finding a process",
                     Description = "All your saved processes are shown here. When you select a configuration you would like to apply, a popup will appear, allowing you to view it's default settings",
-                    placementTarget = FindProcesses
+                    PlacementTarget = FindProcesses
                 },
                 new GuidedTourStep
                 {
                     SequenceIndex = 2,
                     Title = "Applying to layers",
                     Description = "After selecting a configuration, select a layer you wish to apply it to by pressing the paintbrush icon on that layer. Toggle a layer to avoid cutting it.",
-                    placementTarget = LayersBox
+                    PlacementTarget = LayersBox
                 },
                 new GuidedTourStep
                 {
                     SequenceIndex = 3,
                     Title = "Process options",
                     Description = "You can modify the options on your processes on a per-layer basis by clicking on a layer that has a configuration attached to it.",
-                    placementTarget = LayersBox,
+                    PlacementTarget = LayersBox,
                     IsNextStepEnabled = false
                 }
 
@@ -137,15 +137,15 @@ namespace ProcessesGUI.LayerMapping.SearchAndMap
 
         private static void OnLibraryChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
         {
-            var window = sender as LayerSearchAndMap;
-            if (window != null)
+            var control = sender as LayerSearchAndMap;
+            if (control != null)
             {
                 var library = e.NewValue as ProcessLibrary;
 
                 if (library != null)
                 {
-                    window.ProcessLibrary = library;
-                    window.OnPropertyChanged(nameof(window.ProcessLibrary));
+                    control.ProcessLibrary = library;
+                    control.OnPropertyChanged(nameof(control.ProcessLibrary));
                 }
             }
         }

@@ -3,7 +3,6 @@ using ProcessesGUI.Frameworks.Iconography;
 using ProcessesGUI.Frameworks.ViewPersistence;
 using System.Globalization;
 using System.Windows;
-using System.Windows.Controls;
 
 namespace ProcessesGUI.ProcessEditor.HelpViewer
 {
@@ -20,14 +19,9 @@ namespace ProcessesGUI.ProcessEditor.HelpViewer
 
             _vm.Title = new ImageDescriberToTitleConverter().Convert(part, null, null, CultureInfo.InvariantCulture) as string;
 
-            var img = new Image
-                      {
-                          Source = new HelpImageToImageConverter()
-                              .Convert(part, null, null, CultureInfo.InvariantCulture)
-                              as System.Windows.Media.Imaging.BitmapImage
-                      };
-
-            _vm.Image = img.Source;
+            _vm.Image = new HelpImageToImageConverter()
+                .Convert(part, null, null, CultureInfo.InvariantCulture)
+                as System.Windows.Media.Imaging.BitmapImage;
 
             PersistenceLoader.AddPersistence(_storageId, this);
         }
