@@ -14,19 +14,19 @@ namespace ZebraUtilities.DISerialization
       
         public TypeNameSerializationBinder(IEnumerable<System.Type> permittedTypes)
         {
-            foreach (var t in permittedTypes)
+            foreach (var type in permittedTypes)
             {
-                var name = t.Name;
+                var name = type.Name;
                 if (_permittedTypes.TryGetValue(name, out var other))
                 {
-                    if (other != t)
+                    if (other != type)
                     {
-                        Log.Logger.RError(nameof(ZebraSerialization), "Type name collision {typeCollisionName} {type1} {type2}", Remedies.DevReport, name, t, other);
+                        Log.Logger.RError(nameof(ZebraSerialization), "Type name collision {typeCollisionName} {type1} {type2}", Remedies.DevReport, name, type, other);
                     }
                 }
                 else
                 {
-                    _permittedTypes.Add(name, t);
+                    _permittedTypes.Add(name, type);
                 }
             }
         }

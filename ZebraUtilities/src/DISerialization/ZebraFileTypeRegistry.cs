@@ -100,12 +100,12 @@ namespace ZebraUtilities.DISerialization
         [OnDeserialized]
         internal void UpdateDefaultDictionary(StreamingContext context)
         {
-            foreach (var f in KnownFileTypes)
+            foreach (var knownType in KnownFileTypes)
             {
-                if (!DefaultInstanceFilenames.ContainsKey(f.Key.Name))
+                if (!DefaultInstanceFilenames.ContainsKey(knownType.Key.Name))
                 {
-                    var info = f.Value;
-                    DefaultInstanceFilenames[f.Key.Name] = (ConstructFullPath(info) + "Default" + info.Name + info.ExtensionWithDot).Replace(" ", "");
+                    var info = knownType.Value;
+                    DefaultInstanceFilenames[knownType.Key.Name] = (ConstructFullPath(info) + "Default" + info.Name + info.ExtensionWithDot).Replace(" ", "");
                 }
             }
         }
@@ -125,8 +125,7 @@ namespace ZebraUtilities.DISerialization
             return folder;
         }
 
-        private static Dictionary<Type, ZebraFileType> _KnownFileTypes;
-        private static readonly Dictionary<Type, ZebraFileType> KnownFileTypes = _KnownFileTypes ?? (_KnownFileTypes = FindZebraFileTypes());
+        private static readonly Dictionary<Type, ZebraFileType> KnownFileTypes = FindZebraFileTypes();
 
         private static Dictionary<Type, ZebraFileType> FindZebraFileTypes()
         {

@@ -56,9 +56,9 @@ namespace ZebraUtilities.RhinoExtensions {
 
             // Then look for egde cases of corners touching endpoints
             var delta = Math.Abs(openCurve.Domain.Length) / 10_000.0; // to check /in/
-            foreach (var i in intersections) {
-                var p1 = i.ParameterB + delta;
-                var p2 = i.ParameterB - delta;
+            foreach (var intersection in intersections) {
+                var p1 = intersection.ParameterB + delta;
+                var p2 = intersection.ParameterB - delta;
                 if (openCurve.Domain.IncludesParameter(p1) && closedCurve.Contains(openCurve.PointAt(p1), Plane.WorldXY, tolerance) == PointContainment.Inside) {
                     return true;
                 }
