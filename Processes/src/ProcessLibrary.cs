@@ -64,28 +64,28 @@ namespace Processes
             var knownTagTypes = this.TagTypes.ToDictionary(t => t.Id);
             foreach (var process in Processes)
             {
-                foreach (var tag in process.Tags.ToArray())
+                foreach (var tagsOfType in process.Tags.ToArray())
                 {
-                    if (!knownTagTypes.TryGetValue(tag.Key, out var knownType))
+                    if (!knownTagTypes.TryGetValue(tagsOfType.Key, out var knownType))
                     {
-                        var problem = $"Process \"{process.Name}\" ({process.Id}) uses an undefined Tag Type with id {tag.Key}";
+                        var problem = $"Process \"{process.Name}\" ({process.Id}) uses an undefined Tag Type with id {tagsOfType.Key}";
                         if (clean)
                         {
-                            process.Tags.Remove(tag.Key);
+                            process.Tags.Remove(tagsOfType.Key);
                             fixedProblems.Add(problem);
                         }
                         else
                             problems.Add(problem);
                         continue;
                     }
-                    foreach (var tagId in tag.Value.ToArray())
+                    foreach (var tagId in tagsOfType.Value.ToArray())
                     {
                         if (!knownType.Values.Any(t => t.Id == tagId))
                         {
                             var problem = $"Process \"{process.Name}\" ({process.Id}) uses an undefined Tag with id {tagId} for Tag Type {knownType.Name}";
                             if (clean)
                             {
-                                tag.Value.Remove(tagId);
+                                tagsOfType.Value.Remove(tagId);
                                 fixedProblems.Add(problem);
                             }
                             else
