@@ -54,10 +54,10 @@ namespace ProcessesGUI.ProcessEditor
                         _popup.Top = loc.Y - 170;
                         _popup.Height = _parent.ActualHeight;
 
-                        var lib = _getLibrary.Invoke();
-                        if (_processViewer.ProcessLibrary != lib)
+                        var library = _getLibrary.Invoke();
+                        if (_processViewer.ProcessLibrary != library)
                         {
-                            _processViewer.ProcessLibrary = lib;
+                            _processViewer.ProcessLibrary = library;
                         }
 
                         if (_processViewer.Process != _process)
