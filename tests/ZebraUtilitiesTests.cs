@@ -18,7 +18,7 @@ namespace Tests
 {
     public class ZebraUtilitiesTests
     {
-        /// <summary>Wires 005's shared instances as its host plug-in does, on a new headless active document.</summary>
+        /// <summary>Wires ZebraUtilities' shared instances as its host plug-in does, on a new headless active document.</summary>
         static RhinoDoc NewDocument()
         {
             Log.Logger = new LoggerConfiguration().CreateLogger();
