@@ -30,7 +30,7 @@ public partial class ProcessViewer
     /// </summary>
     public static readonly DependencyProperty ProcessProperty = DependencyProperty.Register(
         nameof(Process), typeof(IProcess), typeof(ProcessViewer),
-        new PropertyMetadata(defaultValue: null, ProcessesChanged));
+        new PropertyMetadata(defaultValue: null, ProcessChanged));
 
     public ProcessViewer()
     {
@@ -78,7 +78,7 @@ public partial class ProcessViewer
         set => SetValue(ProcessLibraryProperty, value);
     }
 
-    private static void ProcessesChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
+    private static void ProcessChanged(DependencyObject sender, DependencyPropertyChangedEventArgs e)
     {
         if (sender is ProcessViewer viewer)
         {
